@@ -121,6 +121,7 @@ public class Appwall : MonoBehaviour {
 	public void tryConnectFunc(){
 		panelLoading.gameObject.SetActive (true);
 		PanelTryConnect.gameObject.SetActive (false);
+		StartCoroutine (IsConnected ());
 	}
 	public void LoadAppWall(){
 		StartCoroutine (loadappwall (false));

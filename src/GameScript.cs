@@ -19,7 +19,7 @@ public class GameScript : MonoBehaviour {
 
 
     public RankingController rnkcontroll;
-    public CoreController coreController;
+    public MainController coreController;
 
 
 	public Slider sliderPanelResume, sliderPanelDuble;
@@ -67,7 +67,7 @@ public class GameScript : MonoBehaviour {
 	panelNoCoin,txtResumeTime,txtResumeRecord,img2ball,imgCoin;
 
     public Text txtImgCoin;
-    public PowerUpCore powerUpCore;
+    public PowerUp powerUpCore;
 
     private float fAccuracy;
     public CoreHelp core;

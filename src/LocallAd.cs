@@ -58,6 +58,7 @@ public class LocallAd : MonoBehaviour
 	
 	public void closePanelOurOtherGame()
 	{
+		panelLocalAd.gameObject.SetActive (false);
 	}
 
     public void GoToBazar()

@@ -212,7 +212,7 @@ public class LoginScript : MonoBehaviour {
 
     public void forgetPassword()
     {
-        BacktoryUser.ForgotPasswordInBackground("<USERNAME>", (response) => {
+        BacktoryUser.ForgotPasswordInBackground(BacktoryUser.CurrentUser.Username, (response) => {
             if (response.Successful)
             {
                 Debug.Log("Go to your mail inbox and verify your request.");

@@ -8,7 +8,8 @@ using UnityEngine.UI;
 /// </summary>
 public class PowerUp : MonoBehaviour
 {
-    private int coin, fulldotnum, decresaenum, doublesconum, fullTime, decTime, doubleTime, incraseTime;
+    private int coin;
+    public int fulldotnum, decresaenum, doublesconum, fullTime, decTime, doubleTime, incraseTime;
 
     public GameObject panelNoCoin;
     public GameObject panelWarningPowerUp;

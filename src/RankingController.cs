@@ -1021,7 +1021,7 @@ public class RankingController : MonoBehaviour
             else
             {
                 txtRankChallenge[12].text = "." + (rankUserDafe + 1).ToString();
-                txtUsername[12].text = (Fa.faConvert("کاربر-مهمان"));
+                txtUsernameChallenge[12].text = (Fa.faConvert("کاربر-مهمان"));
 
                 txtDafe[12].text = ("0");
                 txtMove[12].text = ("0");
@@ -1194,7 +1194,7 @@ public class RankingController : MonoBehaviour
             else
             {
                 txtRankChallenge[12].text = "." + (rankUserMove + 1).ToString();
-                txtUsername[12].text = (Fa.faConvert("کاربر-مهمان"));
+                txtUsernameChallenge[12].text = (Fa.faConvert("کاربر-مهمان"));
 
                 txtDafe[12].text = ("0");
                 txtMove[12].text = ("0");
@@ -1367,7 +1367,7 @@ public class RankingController : MonoBehaviour
             else
             {
                 txtRankChallenge[12].text = "." + (rankUserObject + 1).ToString();
-                txtUsername[12].text = (Fa.faConvert("کاربر-مهمان"));
+                txtUsernameChallenge[12].text = (Fa.faConvert("کاربر-مهمان"));
 
                 txtDafe[12].text = ("0");
                 txtMove[12].text = ("0");

@@ -817,7 +817,8 @@ public class ScoreScript : MonoBehaviour
     }
     public void ContinueInPauseMenu()
     {
-        // Expects BALLS to hold the current ball.
+        // Expects BALLS to hold the current ball. Time runs again after ActiveBtn's pause.
+        Time.timeScale = 1;
         BALLS.gameObject.SetActive(true);
     }
     public void PauseInPauseMenu()

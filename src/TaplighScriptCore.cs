@@ -48,7 +48,7 @@ public class TaplighScriptCore : MonoBehaviour
 
     public Text txtCoinDouble,txtBtnFreeCoin,txtCoin,txtPStore;
     public Button btnFreeCoinVideo;
-    public CoreController coreController;
+    public MainController coreController;
     public AudioSource audioSource;
     public AudioClip[] audioClipCoin;
     private int displayScore=0;

@@ -1,0 +1,25 @@
+// The challenge scene (Move, Dafe and Object): its scripts, the court, the challenge's ball and its
+// four "Object" balls, the clock and the spawn bounds.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static void GamePlayChallenge()
+    {
+        Court();
+        ChallengeScoreScript score = Add<ChallengeScoreScript>("Score");
+        score.basketball = Ball<BallShotChallenge, BallSpecChallenge>("BallChallenge");
+        score.ballChallenge = new GameObject[4];
+        for (int i = 0; i < 4; i++) score.ballChallenge[i] = Ball<BallShotChallenge, BallSpecChallenge>("Object" + (i + 1));
+        score.scopeX = Floats(-5, -2);
+        score.scopeY = Floats(-2, -1);
+        score.scopeZ = 0;
+        score.sprSelectBall = new Sprite[15];
+        Add<ChallengeGameScript>("GameScript");
+        Add<ChallengeShowScript>("ShowScore").mytime = 30;
+        Add<TaplighScriptChallenge>("TaplighScriptChallenge");
+        Add<RankingController>("RankingController");
+        Add<ActiveBtn>("ActiveBtn");
+        Engine.Wire();
+    }
+}

@@ -1,0 +1,51 @@
+// The core game scene (ball and timed mode, and the tutorial): its scripts, the court, the "Ball"
+// prefab and the Inspector's per-round tables for 30 rounds.
+using System;
+using System.Linq;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static void GamePlay()
+    {
+        Court();
+        ScoreScript score = Add<ScoreScript>("Score");
+        score.basketball = Ball<BallShot, BallSpec>("Ball");
+        score.limit = 10;
+        score.darsad1 = Fill(30, 30);
+        score.darsad2 = Fill(30, 30);
+        score.darsad3 = Fill(30, 30);
+        score.min1 = Fill(30, 100);
+        score.max1 = Fill(30, 100);
+        score.min2 = Fill(30, 10);
+        score.max2 = Fill(30, 10);
+        score.min3 = Fill(30, 50);
+        score.max3 = Fill(30, 50);
+        score.timegoal = Fill(30, 2);
+        score.timecleangoal = Fill(30, 3);
+        score.scopex = Floats(-5, -4, -3, -2);
+        score.scopey = Floats(-2, -1);
+        score.scopez = 0;
+        score.sprSelectBall = new Sprite[15];
+        score.sprNumGoal = new Sprite[10];
+        GameScript game = Add<GameScript>("GameScript");
+        game.intShowPowerUp = new[] { 3, 6, 9, 12, 15, 18, 21, 24, 27 };
+        game.dotsub = Enumerable.Range(0, 30).Select(i => Math.Min(i, 20)).ToArray();
+        game.mpoints = new int[30];
+        game.audioClipCoin = new AudioClip[3];
+        Add<ShowScore>("ShowScore").mytime = 30;
+        CoreHelp help = Add<CoreHelp>("CoreHelp");
+        help.basketball = score.basketball;
+        Add<TaplighScriptCore>("TaplighScriptCore");
+        Add<PowerUp>("PowerUp");
+        Add<MainController>("MainController");
+        Add<RankingController>("RankingController");
+        Add<TextCore>("TextCore");
+        Add<AchivmenPlay>("AchivmenPlay").visualAchivment = Popup();
+        Add<ActiveBtn>("ActiveBtn");
+        Add<LocallAd>("LocallAd");
+        Add<AudioBtn>("AudioBtn");
+        new GameObject("EarnCanvas");
+        Engine.Wire();
+    }
+}
