@@ -1,5 +1,5 @@
 // The challenge scene (Move, Dafe and Object): its scripts, the court, the challenge's ball and its
-// four "Object" balls, the clock and the spawn bounds.
+// four "Object" balls, the clock and the spawn bounds; the continue's video shares the game's panels.
 using UnityEngine;
 
 public static partial class Scenes
@@ -15,11 +15,14 @@ public static partial class Scenes
         score.scopeY = Floats(-2, -1);
         score.scopeZ = 0;
         score.sprSelectBall = new Sprite[15];
-        Add<ChallengeGameScript>("GameScript");
+        ChallengeGameScript game = Add<ChallengeGameScript>("GameScript");
         Add<ChallengeShowScript>("ShowScore").mytime = 30;
-        Add<TaplighScriptChallenge>("TaplighScriptChallenge");
+        TaplighScriptChallenge video = Add<TaplighScriptChallenge>("TaplighScriptChallenge");
         Add<RankingController>("RankingController");
         Add<ActiveBtn>("ActiveBtn");
         Engine.Wire();
+        // The video's continue closes the game's own resume and finish panels.
+        video.panelresume = game.panelResume;
+        video.panelFinishRound = game.panelFinishRound;
     }
 }

@@ -3,6 +3,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class Scenes
 {
@@ -12,9 +13,12 @@ public static partial class Scenes
         ScoreScript score = Add<ScoreScript>("Score");
         score.basketball = Ball<BallShot, BallSpec>("Ball");
         score.limit = 10;
-        score.darsad1 = Fill(30, 30);
-        score.darsad2 = Fill(30, 30);
-        score.darsad3 = Fill(30, 30);
+        // The Inspector's round: GameScript's Awake shows round 1's background before Start's
+        // Reset, and the help scene never runs startScoreScript, which would set ScoreScript's.
+        score.round = 1;
+        score.darsad1 = Fill(30, 20);
+        score.darsad2 = Fill(30, 20);
+        score.darsad3 = Fill(30, 20);
         score.min1 = Fill(30, 100);
         score.max1 = Fill(30, 100);
         score.min2 = Fill(30, 10);
@@ -29,11 +33,15 @@ public static partial class Scenes
         score.sprSelectBall = new Sprite[15];
         score.sprNumGoal = new Sprite[10];
         GameScript game = Add<GameScript>("GameScript");
+        game.round = 1;
         game.intShowPowerUp = new[] { 3, 6, 9, 12, 15, 18, 21, 24, 27 };
         game.dotsub = Enumerable.Range(0, 30).Select(i => Math.Min(i, 20)).ToArray();
         game.mpoints = new int[30];
         game.audioClipCoin = new AudioClip[3];
-        Add<ShowScore>("ShowScore").mytime = 30;
+        ShowScore show = Add<ShowScore>("ShowScore");
+        show.mytime = 30;
+        // The one ball counter on the screen, which the three scripts update.
+        score.txtnumball = show.txtnumball = game.txtnumball = Add<Text>("txtnumball");
         CoreHelp help = Add<CoreHelp>("CoreHelp");
         help.basketball = score.basketball;
         Add<TaplighScriptCore>("TaplighScriptCore");

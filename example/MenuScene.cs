@@ -36,11 +36,23 @@ public static partial class Scenes
         Add<CheckInstallApp>("CheckInstallApp");
         Add<LocallAd>("LocallAd");
         Add<NotificationExample>("NotificationExample");
-        Add<LoginScript>("LoginScript");
+        LoginScript login = Add<LoginScript>("LoginScript");
         Add<AchivmenPlay>("AchivmenPlay").visualAchivment = Popup();
         Add<AchivmentManager>("AchivmentManager");
         new GameObject("EarnCanvas");
         Engine.Wire();
+        // The name panel is one panel; the online buttons wait for the sign-in, as in the Inspector.
+        Object.FindObjectOfType<MainController>().panelUser = login.panelUser;
+        login.btnDefault.interactable = login.btnPro.interactable = login.btnTop.interactable = false;
+        // The video's ball-4 buttons are the store's own, and the video panel is one panel.
+        TaplighScript video = store.taplighScritp;
+        video.btnBuyBall4 = store.btnSale[3].gameObject;
+        video.btnSelectBall4 = store.btnSelect[3].gameObject;
+        video.btnBuyBall4Panel = store.btnBuyInfo.gameObject;
+        video.btnSelectBall4Panel = store.btnSelectInfo.gameObject;
+        videoCoinFreeScript rests = Object.FindObjectOfType<videoCoinFreeScript>();
+        rests.panelVideo = video.panelVideo;
+        rests.txtPanelVideo = video.txtPanelVideo;
     }
 
     /// The achievement popup prefab, with a Text as its first child.

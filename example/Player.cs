@@ -24,7 +24,7 @@ public static class Player
             case "opponent": Opponent(w.Skip(1).ToArray()); break;
             case "screen": return Screen();
             case "prefs": return PlayerPrefs.Keys.Where(k => w.Length < 2 || k == w[1]).OrderBy(k => k)
-                    .Select(k => k + " = " + (PlayerPrefs.HasKey(k) ? PlayerPrefs.GetString(k, null) ?? PlayerPrefs.GetInt(k, int.MinValue) + "" : "")).ToList();
+                    .Select(k => k + " = " + (PlayerPrefs.GetString(k, null) ?? (PlayerPrefs.GetInt(k, -1) == PlayerPrefs.GetInt(k, -2) ? PlayerPrefs.GetInt(k) + "" : PlayerPrefs.GetFloat(k) + ""))).ToList();
             default: throw new ArgumentException("unknown command " + w[0]);
         }
         return new string[0];

@@ -58,7 +58,10 @@ public static partial class Scenes
         Add<CircleCollider2D>(ball);
         Add<TShot>(ball);
         Add<TSpec>(ball);
-        Shot(ball).GetType().GetField("shadow").SetValue(Shot(ball), Engine.Prefab(Add<SpriteRenderer>("Shadow").gameObject));
+        Component shot = Shot(ball);
+        shot.GetType().GetField("shadow").SetValue(shot, Engine.Prefab(Add<SpriteRenderer>("Shadow").gameObject));
+        shot.GetType().GetField("life2").SetValue(shot, 1f);
+        shot.GetType().GetField("lifeHitGround").SetValue(shot, 0.5f);
         return Engine.Prefab(ball);
     }
 

@@ -187,8 +187,9 @@ public class BallShot : MonoBehaviour
 		{
 			// DestroyedBall reads isBallGoal before it is cleared below.
 			scoreScript.DestroyedBall(gameObject);
-			// No ball follows the round's tenth shot, so that ball is still lastball.
-			if (scoreScript.shoot == 10 && scoreScript.lastball == gameObject)
+			// No ball follows the round's tenth shot, so that ball is still lastball. With no balls
+			// left DestroyedBall has ended the game instead.
+			if (scoreScript.shoot == 10 && scoreScript.lastball == gameObject && PlayerPrefs.GetInt("balls", 0) > 0)
 			{
 				scoreScript.Finish10Shoot();
 			}

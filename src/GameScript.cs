@@ -696,7 +696,7 @@ public class GameScript : MonoBehaviour {
     {
         Time.timeScale = 1;
         panelFinishRound.gameObject.SetActive(false);
-        // Unlike RestartHelp, this saves coins and updates the ranking before restarting.
+        // Unlike RestartHelp, this updates the ranking before restarting.
         Save();
         Reset();
         if (Timeing)
@@ -714,8 +714,6 @@ public class GameScript : MonoBehaviour {
     //--------------------------------------------------------------
     private void Load()
     {	
-        timerecord = PlayerPrefs.GetInt("totalTime", 0);
-        record = PlayerPrefs.GetInt("totalRecord", 0);
         coin = PlayerPrefs.GetInt("coin", 0);
         music = PlayerPrefs.GetInt("music", 1) == 1 ? true : false;
     }
@@ -723,7 +721,6 @@ public class GameScript : MonoBehaviour {
     private void Save()
     {
           rnkcontroll.update_user();
-		PlayerPrefs.SetInt ("coin", coin);
 		PlayerPrefs.Save ();
     }
 

@@ -126,8 +126,7 @@ public class GameScriptOnline : MonoBehaviour
     {
         Time.timeScale = 1;
         panelFinish.gameObject.SetActive(false);
-        PlayerPrefs.SetInt("Time", 10);
-        PlayerPrefs.SetInt("restart", 1);//reload scene
+        PlayerPrefs.SetInt("restartOnlone", 1);//reload scene
         PlayerPrefs.Save();
 
         goToMainFunc("MainMenu");

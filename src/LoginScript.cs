@@ -51,6 +51,7 @@ public class LoginScript : MonoBehaviour {
             {
                 PlayerPrefs.SetString("busername", BacktoryUser.CurrentUser.Username);
                 PlayerPrefs.SetString("bpassword", BacktoryUser.CurrentUser.Password);
+                PlayerPrefs.SetString("useridonline", BacktoryUser.CurrentUser.UserId);
                 PlayerPrefs.Save();
                 Debug.Log("your guest username: " + PlayerPrefs.GetString("busername", "null"));
                 btnDefault.interactable = true;
@@ -135,8 +136,8 @@ public class LoginScript : MonoBehaviour {
 
     public void logout() {
         BacktoryUser.LogoutInBackground();
-        PlayerPrefs.SetString("busername", string.Empty);
-        PlayerPrefs.SetString("bpassword", string.Empty);
+        PlayerPrefs.SetString("busername", "null");
+        PlayerPrefs.SetString("bpassword", "null");
     }
 
 

@@ -484,10 +484,10 @@ public class RankingController : MonoBehaviour
         {
             panelrank[i].SetActive(false);
         }
-        StartCoroutine(Loadrankintotal());
         StartCoroutine(Loadrankuser());
         StartCoroutine(loadtopuser());
         StartCoroutine(loadbottomuser());
+        StartCoroutine(Loadrankintotal());
     }
     public void loadranktotalfirst()
     {

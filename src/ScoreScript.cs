@@ -785,8 +785,8 @@ public class ScoreScript : MonoBehaviour
     }
     IEnumerator plusAnimIE(int ball)
     {
-        // ballUI is captured before the refund so the shown count updates only after the 1.5 s
-        // delay. The pref changes at once. Both are capped at 10.
+        // The pref changes at once, capped at 10; the counter shows the stored count only after
+        // the 1.5 s delay, so refunds that overlap still show the true count.
         ballUI = PlayerPrefs.GetInt("balls", 0);
         PlayerPrefs.SetInt("balls", PlayerPrefs.GetInt("balls", 0) + ball);
         if (PlayerPrefs.GetInt("balls", 0) > 10)
@@ -796,8 +796,7 @@ public class ScoreScript : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
         plusNumanim.Play("PlusBallanim");
         increseCounBall.Play("IncreseCounBallanim");
-        ballUI += ball;
-        if (ballUI > 10) ballUI = 10;
+        ballUI = PlayerPrefs.GetInt("balls", 0);
         txtnumball.text = ballUI.ToString();
         // Three or fewer balls turn the counter red.
         if (PlayerPrefs.GetInt("balls", 0) <= 3)

@@ -69,6 +69,7 @@ namespace UnityEngine
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Color GetColor(string property) { return colors.TryGetValue(property, out Color c) ? c : Color.white; }
         public void SetColor(string property, Color c) { colors[property] = c; }
+        internal Material Copy() { Material m = new Material(); foreach (KeyValuePair<string, Color> kv in colors) m.colors[kv.Key] = kv.Value; return m; }
     }
 
     public class Camera : Behaviour
