@@ -51,9 +51,11 @@ public static partial class Scenes
         Add<TextCore>("TextCore");
         Add<AchivmenPlay>("AchivmenPlay").visualAchivment = Popup();
         Add<ActiveBtn>("ActiveBtn");
-        Add<LocallAd>("LocallAd");
+        LocallAd localAd = Add<LocallAd>("LocallAd");
         Add<AudioBtn>("AudioBtn");
         new GameObject("EarnCanvas");
         Engine.Wire();
+        // The promotion that the end-of-round panel shows is the one its close button closes.
+        localAd.panelLocalAd = game.panelLocalAd;
     }
 }

@@ -3,9 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ChallengeTests : GameTest, System.IDisposable
+public class ChallengeTests : GameTest
 {
-    public void Dispose() { foreach (var e in Engine.Faults) System.Console.WriteLine("FAULT ChallengeTests " + e.GetType().Name + " " + e.StackTrace.Split('\n')[0]); }
     static ChallengeShowScript Clock { get { return Find<ChallengeShowScript>(); } }
     static bool BallInPlay { get { return Object("BallChallenge(Clone)") != null; } }
 

@@ -2,13 +2,15 @@
 // started from the menu as the player does, shot by drags from the aiming zone, with the ball's
 // contacts reported as the engine would. The builder's tables make a basket's points depend only
 // on the ball's spawn x, the streak and a clean shot: distance 100, streak 10 a goal, clean 50.
-using System.Collections;
+using System.Collections; // Fa
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class CoreGameTests : GameTest
+public class CoreGameTests : GameTest, System.IDisposable
 {
+    public void Dispose() { Assert.DoesNotContain(Engine.Printed, l => l.StartsWith("exception:")); }
+
     /// From the menu's start button to the first ball, after the round's intro.
     static void Play(string start)
     {
@@ -52,6 +54,7 @@ public class CoreGameTests : GameTest
         PlayerPrefs.SetInt("numBall", 3);
         PlayerPrefs.SetInt("scoreBall", 20);
         Play("startGame");
+        Assert.Equal(Score.sprSelectBall[2], Score.lastball.GetComponent<SpriteRenderer>().sprite);
         Shoot("Ground");
         Shoot("Ground");
         Assert.Equal(2, Score.shoot);
@@ -116,6 +119,7 @@ public class CoreGameTests : GameTest
         Assert.False(Shown("panelresume"));
         Assert.True(Shown("panelFinishRound"));
         Assert.Equal(Fa.faConvert("پایان بازی"), Game.txtpanel.text);
+        Assert.Equal(Fa.faConvert("05 %"), Game.txtaccuracy.text);
         Assert.True(Shown("btnrestart"));
         Assert.False(Shown("btnnext"));
         Assert.True(Shown("imgNewRecord"));
@@ -233,14 +237,14 @@ public class CoreGameTests : GameTest
 
     static void NextRound()
     {
-        NextRound();
+        Tap("GameScript.NextRound");
+        Tick(8);
     }
 
     [Fact]
     public void FullDotsFromTheShopAfterRoundThreeFillsEachBallOnceUntilSpent()
     {
         PlayerPrefs.SetInt("coin", 250);
-        PlayerPrefs.SetInt("fulldot", 1);
         Play("startGame");
         int videos = Server.Count("Video.php");
         for (int r = 0; r < 2; r++) { Round("Net1", "Net2"); NextRound(); }
@@ -249,6 +253,9 @@ public class CoreGameTests : GameTest
         Assert.Equal(videos + 1, Server.Count("Video.php"));
         Tap("PowerUp.buyFullClick");
         Assert.Equal(50, PlayerPrefs.GetInt("coin"));
+        Tap("TaplighScriptCore.BtnTaplighBuyDots");
+        Tick(9);
+        Assert.Equal(videos + 2, Server.Count("Video.php"));
         Tap("GameScript.setPowerUps");
         Assert.Equal("2", Game.txtnumfull.text);
         NextRound();
@@ -261,6 +268,7 @@ public class CoreGameTests : GameTest
         Assert.Equal(25, ball.dots);
         Assert.Equal(1, PlayerPrefs.GetInt("fulldot"));
         Shoot();
+        Tick(1);
         ball = Score.lastball.GetComponent<BallShot>();
         Assert.Equal(22, ball.dots);
         Tap("GameScript.useFullDots");
@@ -376,8 +384,7 @@ public class CoreGameTests : GameTest
         Assert.True(Shown("startBtn"));
         Tap("CoreHelp.startGameinEndOfGame");
         Tap("GameScript.RestartHelp");
-        Tick(2);
-        Tick(5);
+        Tick(7);
         Assert.Equal("GamePlay", Engine.ActiveScene);
         Assert.Equal(0, PlayerPrefs.GetInt("inHelpScene"));
         Assert.NotNull(Score.lastball);

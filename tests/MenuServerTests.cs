@@ -15,29 +15,34 @@ public class MenuServerTests : GameTest
     /// A new start of the game on the same phone: what was saved is read again.
     static void Restart() { Engine.Reset(); PlayerPrefs.Load(); Load("MainMenu"); Tick(1); }
 
-    /// The name field's end of editing, for a player with this record and no row yet.
-    static void Name(string name, int record)
+    /// The name field's end of editing, for a player with this record and time and no row yet (the
+    /// players around are typed in the same way).
+    static void Name(string name, int record, int time = 0)
     {
         PlayerPrefs.SetInt("totalRecord", record);
+        PlayerPrefs.SetInt("totalTime", time);
         PlayerPrefs.DeleteKey("userid");
         Tap("MainController.setUsername", name);
         Tick(0.1f);
     }
+
+    /// A shot from the aiming zone that goes through the net, and the wait for the next ball.
+    static void Basket() { Player.Drag(400, 300, 200, 150); Player.Touch("Net1"); Player.Touch("Net2"); Tick(3); }
 
     static string[] Texts(UnityEngine.UI.Text[] texts, int from, int count) { return texts.Skip(from).Take(count).Select(Label).ToArray(); }
     static string[] Fas(params string[] names) { return names.Select(Fa.faConvert).ToArray(); }
 
     // 7. Name and rankings
     [Fact]
-    public void ATypedNameIsInsertedAndTheRecordRankingShowsItsPlaceAmongThePlayersAround()
+    public void ATypedNameIsInsertedAndTheRankingsShowItsPlaceAmongThePlayersAround()
     {
         Load("MainMenu");
         Tick(1);
         Name("hmAbove", 30000002);
         Name("hmBelow", 30000000);
-        Name("hmMe", 30000001);
+        Name("hmMe", 30000001, 90000000);
         GameServer.Player me = Server.Find(PlayerPrefs.GetInt("userid"));
-        Assert.Equal(("hmMe", 30000001), (me.User, me.Score));
+        Assert.Equal(("hmMe", 30000001, 90000000), (me.User, me.Score, me.TimeScore));
         Assert.Equal("hmMe", PlayerPrefs.GetString("username"));
 
         Tap("RankingController.loadranktotal");
@@ -49,6 +54,17 @@ public class MenuServerTests : GameTest
         Assert.Equal(new[] { ".1", ".2", ".3" }, Texts(r.txtRank, 10, 3));
         Assert.Equal(new[] { false, true, false }, r.imgGreen.Take(3).Select(i => i.gameObject.activeSelf));
         Assert.Equal((1, 1), (PlayerPrefs.GetInt("achivment18"), PlayerPrefs.GetInt("achivment26")));
+
+        // First in the timed ranking (nobody above) and in the total one (record plus time).
+        Tap("RankingController.loadtimetotal");
+        Tick(3);
+        Assert.Equal((".1", Fa.faConvert("تو تکی"), Fa.faConvert("hmMe")), (Label(r.txtRank[11]), Label(r.txtUsername[10]), Label(r.txtUsername[0])));
+        Assert.True(r.imgGreen[0].gameObject.activeSelf);
+        Tap("RankingController.loadgoaltotal");
+        Tick(3);
+        Assert.Equal(new[] { ".1", ".2" }, Texts(r.txtRank, 11, 2));
+        Assert.Equal(Fas("hmMe", "hmAbove"), Texts(r.txtUsername, 11, 2));
+        Assert.Equal(Fas("hmMe", "hmAbove"), Texts(r.txtUsername, 0, 2));
     }
 
     [Fact]
@@ -169,6 +185,7 @@ public class MenuServerTests : GameTest
         Tap("CheckInstallApp.btnhale");
         Assert.Equal("500", Label(Find<MainController>().txtcoin));
         Assert.False(check.paneltabrik.activeSelf);
+        Tick(6);   // the check goes on to the other apps, saving
 
         Restart();
         Tick(8);
@@ -190,6 +207,28 @@ public class MenuServerTests : GameTest
         ad.panelLocalAd.SetActive(true);
         Tap("LocallAd.closePanelOurOtherGame");
         Assert.False(ad.panelLocalAd.activeSelf);
+    }
+
+    [Fact]
+    public void TheEndOfRoundPanelShowsThePromotionAtMostOnceInFiveMinutes()
+    {
+        Load("MainMenu");
+        Tick(3);
+        Tap("MainController.startGame");
+        Tick(305);
+        GameScript game = Find<GameScript>();
+        for (int i = 0; i < 10; i++) Basket();
+        Tick(3);
+        Assert.True(game.panelFinishRound.activeSelf);
+        Assert.True(game.panelLocalAd.activeSelf);
+        Tap("LocallAd.closePanelOurOtherGame");
+
+        Tap("GameScript.NextRound");
+        Tick(8);
+        for (int i = 0; i < 10; i++) Basket();
+        Tick(3);
+        Assert.True(game.panelFinishRound.activeSelf);
+        Assert.False(game.panelLocalAd.activeSelf);
     }
 
     [Fact]
@@ -299,6 +338,33 @@ public class MenuServerTests : GameTest
     }
 
     // 12. Achievements
+    [Fact]
+    public void AnAchievementEarnedInAGameShowsItsPopupAndItsCoinsAreCollectedOnceOnTheScreen()
+    {
+        PlayerPrefs.SetInt("achivment2", 19);   // 19 baskets so far; the 20th earns achievement 2 (40 coins)
+        Load("MainMenu");
+        Tick(1);
+        Tap("MainController.startGame");
+        Tick(5);
+        Basket();
+        Assert.True(Shown("AchivmentPopup(Clone)"));
+        Assert.Equal(1, PlayerPrefs.GetInt("questGet2"));
+        Tick(5);
+        Assert.False(Shown("AchivmentPopup(Clone)"));
+
+        Load("MainMenu");
+        Tick(1);
+        int coin = PlayerPrefs.GetInt("coin");
+        Tap("AchivmentManager.openPanelAchivment");
+        AchivmentManager m = Find<AchivmentManager>();
+        Assert.True(m.achivmentRow[2].activeSelf);
+        Tap("AchivmentManager.getCoinAchivment", "2");
+        Tap("AchivmentManager.getCoinAchivment", "2");
+        Assert.Equal(coin + 40, PlayerPrefs.GetInt("coin"));
+        Assert.Equal((coin + 40).ToString(), Label(m.txtCoin));
+        Assert.False(m.achivmentRow[2].activeSelf);
+    }
+
     [Fact]
     public void TheAchievementsScreenEarnsTheBallCollectorAtFiveBallsBoughtAndPaysItOnce()
     {

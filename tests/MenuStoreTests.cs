@@ -13,7 +13,7 @@ public class MenuStoreTests : GameTest
     static readonly string Later = Fa.faConvert("تا دقایقی دیگر..."), Free = Fa.faConvert("رایگان");
 
     /// A new start of the game: only what was saved is read again.
-    static void Restart(string scene = "MainMenu") { Engine.Reset(); PlayerPrefs.Load(); Load(scene); }
+    static void Restart() { Engine.Reset(); PlayerPrefs.Load(); Load("MainMenu"); }
 
     static int Coin { get { return PlayerPrefs.GetInt("coin"); } }
 
@@ -35,7 +35,6 @@ public class MenuStoreTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("inHelpScene"));
         Assert.Equal("", Find<GameScript>().animStartRound.state);   // no round intro: the tutorial leads
 
-        PlayerPrefs.Save();
         Restart();
         Assert.False(Find<MainSecneHelp>().HelpPanel.activeSelf);
     }
@@ -212,13 +211,15 @@ public class MenuStoreTests : GameTest
         Load("MainMenu");
         TaplighScript video = Find<TaplighScript>();
         Find<MainController>().videoActiveFullDot = true;
-        Tap("PowerUp.buyFullClick");
         Tap("BallStore.countBuyBall", "4");
-        Tap("BallStore.buyBall");
-        Tap("TaplighScript.BtnTaplighFreeCoin");
-        Tick(9);
-        Assert.True(video.panelError.activeSelf);
-        Assert.False(video.panelWait.activeSelf);
+        foreach (string buy in new[] { "PowerUp.buyFullClick", "BallStore.buyBall", "TaplighScript.BtnTaplighFreeCoin" })
+        {
+            Tap(buy);
+            Tick(9);
+            Assert.True(video.panelError.activeSelf, buy);
+            Assert.False(video.panelWait.activeSelf);
+            video.panelError.SetActive(false);
+        }
         Assert.Equal(0, Coin);
         Assert.Equal(0, PlayerPrefs.GetInt("fulldot"));
         Assert.Equal(0, PlayerPrefs.GetInt("getBall4"));
@@ -256,29 +257,33 @@ public class MenuStoreTests : GameTest
     }
 
     [Fact]
-    public void ThreeFreeVideosPayTheirRollsThenTheButtonSaysComeBackLater()
+    public void ThreeFreeVideosPayTheirRollsThenRestEvenOverARestart()
     {
+        PlayerPrefs.SetInt("isHelpSceneShow", 2);   // past the first starts: the rests are restored
         Load("MainMenu");
         TaplighScript video = Find<TaplighScript>();
-        int expected = 0;
+        UnityEngine.Random.InitState(1);   // the rolls after each video: 46, 87, 66
+        int[] totals = { 60, 60 + 46, 60 + 46 + 87 };
         for (int slot = 1; slot <= 3; slot++)
         {
-            expected += PlayerPrefs.GetInt("randomNumberVideo", 60);
             Tap("TaplighScript.BtnTaplighFreeCoin");
             Tick(slot == 1 ? 11 : 3);
-            Assert.Equal(expected, Coin);
+            Assert.Equal(totals[slot - 1], Coin);
             Assert.Equal(1, PlayerPrefs.GetInt("freecoin" + slot));
-            Assert.NotEqual("", PlayerPrefs.GetString("videofreecoin" + slot));
-            int roll = PlayerPrefs.GetInt("randomNumberVideo");
-            Assert.InRange(roll, 40, 100);
-            Assert.Equal(Fa.faConvert(" سکه") + roll, video.txtBtnFreeCoin.text);
         }
-        Assert.Equal(expected.ToString(), video.Coin.text);
+        Assert.Equal("193", video.Coin.text);
+        Assert.Equal(Fa.faConvert(" سکه") + 66, video.txtBtnFreeCoin.text);
         Tap("TaplighScript.BtnTaplighFreeCoin");
         Tick(3);
         Assert.Equal(Later, video.txtpstore.text);
         Assert.False(video.btnfreecoinvideo.interactable);
-        Assert.Equal(expected, Coin);
+        Assert.Equal(193, Coin);
+
+        Restart();
+        Tick(2);
+        Assert.Equal(Later, Find<TaplighScript>().txtpstore.text);
+        Assert.Equal(Fa.faConvert(" سکه") + 66, Find<TextCore>().txtpstore[0].text);
+        Assert.Equal(1, PlayerPrefs.GetInt("freecoin1"));
     }
 
     [Fact]

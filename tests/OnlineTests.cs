@@ -6,9 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class OnlineTests : GameTest, System.IDisposable
+public class OnlineTests : GameTest
 {
-    public void Dispose() { foreach (var e in Engine.Faults) System.Console.WriteLine("FAULT OnlineTests " + e.GetType().Name + " " + e.StackTrace.Split('\n')[0]); }
     static string Text(string name) { return Object(name).GetComponent<Text>().text; }
 
     static void Menu(int coin)
@@ -19,17 +18,21 @@ public class OnlineTests : GameTest, System.IDisposable
         Tick(0.1f);
     }
 
-    /// Ali waits, the player asks for a tier 1 match, the names are exchanged, and the online game
-    /// runs until its first ball is in play.
-    static void LiveGame(int coin = 1000)
+    /// Ali waits, the player asks for a tier 1 match and the names are exchanged.
+    static void Matched(int coin)
     {
         Menu(coin);
         Player.Opponent("wait", "Ali");
         Tap("MatchScript.connectRealTime", "1");
         Tick(1);
         Player.Opponent("send", "name");
-        Tick(6);
-        Tick(15);
+    }
+
+    /// A matched online game run until its first ball is in play.
+    static void LiveGame()
+    {
+        Matched(1000);
+        Tick(21);
     }
 
     /// Shoots the ball in play into the basket; returns the points of a clean first basket.
@@ -176,11 +179,7 @@ public class OnlineTests : GameTest, System.IDisposable
     [Fact]
     public void DoubleBoughtBeforeTheStartDoublesOneBasketAndTooFewCoinsRefuseMove()
     {
-        Menu(800);
-        Player.Opponent("wait", "Ali");
-        Tap("MatchScript.connectRealTime", "1");
-        Tick(1);
-        Player.Opponent("send", "name");
+        Matched(800);
         Tick(8);
         Tap("GameScriptOnline.buyDouble");
         Tap("GameScriptOnline.buyMove");
@@ -213,9 +212,10 @@ public class OnlineTests : GameTest, System.IDisposable
         Tick(15);
         int points = Basket();
         Tick(90);
-        System.Console.WriteLine("BOT " + Find<ScoreScriptOnline>().txtScorePlayer.text + " me " + points + " coin " + PlayerPrefs.GetInt("coin") + " cup " + PlayerPrefs.GetInt("cup") + " faults " + Engine.Faults.Count + " fin " + Shown("panelFinish") + " " + string.Join(";", Engine.Faults.Select(f => f.Message)));
-        Assert.True(int.Parse(Find<ScoreScriptOnline>().txtScorePlayer.text) >= points);
-        Assert.Equal(700, PlayerPrefs.GetInt("coin") - (int.Parse(Find<ScoreScriptOnline>().txtScorePlayer.text) == points ? 300 : 0));
+        Assert.True(Shown("panelFinish"));
+        Assert.True(int.Parse(Find<ScoreScriptOnline>().txtScorePlayer.text) > points);
+        Assert.Equal(700, PlayerPrefs.GetInt("coin"));
+        Assert.Equal(0, PlayerPrefs.GetInt("cup"));
         Assert.True(Object("btnMainMenu").GetComponent<Button>().interactable);
     }
 }
