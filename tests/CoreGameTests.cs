@@ -389,4 +389,18 @@ public class CoreGameTests : GameTest, System.IDisposable
         Assert.Equal(0, PlayerPrefs.GetInt("inHelpScene"));
         Assert.NotNull(Score.lastball);
     }
+
+    [Fact]
+    public void TheFreeCoinVideoInTheGamePaysTheRollAndShowsTheNextInPersian()
+    {
+        PlayerPrefs.SetInt("coin", 100);
+        Play("startGame");
+        TaplighScriptCore video = Find<TaplighScriptCore>();
+        Tap("TaplighScriptCore.BtnTaplighFreeCoin");
+        Tick(10);
+        Assert.Equal(160, PlayerPrefs.GetInt("coin"));
+        Assert.Equal("160", video.txtCoin.text);
+        Assert.Equal(1, PlayerPrefs.GetInt("freecoin1"));
+        Assert.Equal("\uFEEA\uFB91\uFEB3 " + PlayerPrefs.GetInt("randomNumberVideo"), video.txtBtnFreeCoin.text);
+    }
 }
