@@ -37,10 +37,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool mute, loop;
-        public float volume = 1;
         float startedAt = -1;
-        public bool isPlaying { get { return startedAt >= 0 && (loop || clip == null || Time.time - startedAt < clip.length); } }
+        public bool isPlaying { get { return startedAt >= 0 && (clip == null || Time.time - startedAt < clip.length); } }
         public void Play() { startedAt = Time.time; }
         public void Stop() { startedAt = -1; }
     }
@@ -48,7 +46,6 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1;
-        public bool interactable = true;
     }
 
     public class Renderer : Component
@@ -102,7 +99,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
     }
 
     public class Selectable : Behaviour
@@ -114,17 +110,12 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float value, minValue, maxValue = 1;
+        public float value;
     }
 
     public class ScrollRect : Behaviour
     {
         public float verticalNormalizedPosition = 1;
-    }
-
-    public class InputField : Selectable
-    {
-        public string text = "";
     }
 }
 

@@ -8,8 +8,8 @@ namespace UnityEngine
     {
         public bool isKinematic;
         public float gravityScale = 1, mass = 1, rotation;
-        public Vector2 velocity, force;
-        public void AddForce(Vector2 f) { force = force + f; velocity = velocity + f * Time.fixedDeltaTime / mass; }
+        public Vector2 velocity;
+        public void AddForce(Vector2 f) { velocity = velocity + f * Time.fixedDeltaTime / mass; }
         public void MoveRotation(float angle) { rotation = angle; }
     }
 
