@@ -227,7 +227,8 @@ namespace Backtory.Core
         static readonly List<Seat> waiting = new List<Seat>();
         static readonly List<Room> rooms = new List<Room>();
 
-        /// Puts a stand-in player into the category's queue; a game's request there matches it.
+        /// Puts a stand-in player into the category's queue (null: whichever category is asked for
+        /// next); a game's request there matches it.
         public static void AddWaitingPlayer(string category, string userId, string name)
         {
             Wait(new Seat { Category = category, UserId = userId, MetaData = "{\"name\": \"" + name + "\"}" });
