@@ -7,10 +7,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class CoreGameTests : GameTest, System.IDisposable
+public class CoreGameTests : GameTest
 {
-    public void Dispose() { Assert.DoesNotContain(Engine.Printed, l => l.StartsWith("exception:")); }
-
     /// From the menu's start button to the first ball, after the round's intro.
     static void Play(string start)
     {

@@ -9,7 +9,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class GameTest
+public abstract class GameTest : System.IDisposable
 {
     protected static readonly GameServer.Server Server = new GameServer.Server();
 
@@ -32,6 +32,9 @@ public abstract class GameTest
         Application.OpenedUrls.Clear();
         UnityEngine.Random.InitState(1);
     }
+
+    /// As in Unity, a script's exception is only logged: none may have happened.
+    public void Dispose() { Assert.DoesNotContain(Engine.Printed, l => l.StartsWith("exception:")); }
 
     protected static void Load(string scene) { Engine.LoadScene(scene); Engine.Frame(); }
     protected static void Tick(float seconds) { Engine.Tick(seconds); }
