@@ -1,5 +1,6 @@
 // The challenge scene (Move, Dafe and Object): its scripts, the court, the challenge's ball and its
-// four "Object" balls, the clock and the spawn bounds; the continue's video shares the game's panels.
+// four "Object" balls, the clock and the spawn bounds; the continue's video and the back key share
+// the game's panels.
 using UnityEngine;
 
 public static partial class Scenes
@@ -19,10 +20,11 @@ public static partial class Scenes
         Add<ChallengeShowScript>("ShowScore").mytime = 30;
         TaplighScriptChallenge video = Add<TaplighScriptChallenge>("TaplighScriptChallenge");
         Add<RankingController>("RankingController");
-        Add<ActiveBtn>("ActiveBtn");
+        ActiveBtn back = Add<ActiveBtn>("ActiveBtn");
         Engine.Wire();
         // The video's continue closes the game's own resume and finish panels.
         video.panelresume = game.panelResume;
         video.panelFinishRound = game.panelFinishRound;
+        back.pauseMenu = game.panelPauseGame;
     }
 }

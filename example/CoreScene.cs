@@ -37,25 +37,32 @@ public static partial class Scenes
         game.intShowPowerUp = new[] { 3, 6, 9, 12, 15, 18, 21, 24, 27 };
         game.dotsub = Enumerable.Range(0, 30).Select(i => Math.Min(i, 20)).ToArray();
         game.mpoints = new int[30];
-        game.audioClipCoin = new AudioClip[3];
+        game.audioClipCoin = new AudioClip[4];
         ShowScore show = Add<ShowScore>("ShowScore");
         show.mytime = 30;
+        show.imgbackarray = new Sprite[30];
         // The one ball counter on the screen, which the three scripts update.
         score.txtnumball = show.txtnumball = game.txtnumball = Add<Text>("txtnumball");
         CoreHelp help = Add<CoreHelp>("CoreHelp");
         help.basketball = score.basketball;
-        Add<TaplighScriptCore>("TaplighScriptCore");
-        Add<PowerUp>("PowerUp");
-        Add<MainController>("MainController");
+        TaplighScriptCore video = Add<TaplighScriptCore>("TaplighScriptCore");
+        PowerUp powerUp = Add<PowerUp>("PowerUp");
+        // The one balance label on the screen, which the four scripts update.
+        game.txtImgCoin = video.txtCoin = powerUp.txtCoin = Add<MainController>("MainController").txtcoin = Add<Text>("txtCoin");
         Add<RankingController>("RankingController");
         Add<TextCore>("TextCore");
         Add<AchivmenPlay>("AchivmenPlay").visualAchivment = Popup();
-        Add<ActiveBtn>("ActiveBtn");
+        ActiveBtn back = Add<ActiveBtn>("ActiveBtn");
         LocallAd localAd = Add<LocallAd>("LocallAd");
         Add<AudioBtn>("AudioBtn");
         new GameObject("EarnCanvas");
         Engine.Wire();
         // The promotion that the end-of-round panel shows is the one its close button closes.
         localAd.panelLocalAd = game.panelLocalAd;
+        // The video's resume, the back key's pause menu and the game share the game's panels.
+        video.panelresume = game.panelresume;
+        video.panelFinishRound = game.panelFinishRound;
+        video.imgCoin = game.imgCoin;
+        back.pauseMenu = game.panelPauseGame;
     }
 }

@@ -17,7 +17,9 @@ public static partial class Scenes
             Add<BacktoryInitializeBehaviour>(backtory);
             Add<MatchScript>(backtory);
         }
-        Add<MainController>("MainController");
+        // The ranking's Start sends the player's scores before the menu's flags open a ranking.
+        Add<RankingController>("RankingController");
+        MainController main = Add<MainController>("MainController");
         Add<MainSecneHelp>("MainSecneHelp");
         Add<AudioSetting>("AudioSetting");
         Add<AudioBtn>("AudioBtn");
@@ -25,27 +27,26 @@ public static partial class Scenes
         store.addScore = Enumerable.Range(0, 15).Select(i => i * 10).ToArray();
         store.priceBall = Enumerable.Range(0, 15).Select(i => (i * 500).ToString()).ToArray();
         store.sprSelectBall = new Sprite[15];
-        Add<PowerUp>("PowerUp");
-        Add<FreeCoinScript>("FreeCoinScript");
+        PowerUp powerUp = Add<PowerUp>("PowerUp");
+        FreeCoinScript freeCoin = Add<FreeCoinScript>("FreeCoinScript");
         Add<TextCore>("TextCore");
         Add<GetData>("GetData");
-        Add<TaplighScript>("TaplighScript");
+        TaplighScript video = Add<TaplighScript>("TaplighScript");
         Add<videoCoinFreeScript>("videoCoinFreeScript");
-        Add<RankingController>("RankingController");
         Add<Appwall>("Appwall");
         Add<CheckInstallApp>("CheckInstallApp");
         Add<LocallAd>("LocallAd");
         Add<NotificationExample>("NotificationExample");
         LoginScript login = Add<LoginScript>("LoginScript");
         Add<AchivmenPlay>("AchivmenPlay").visualAchivment = Popup();
-        Add<AchivmentManager>("AchivmentManager");
+        // The one balance label on the screen, which every coin script updates.
+        main.txtcoin = store.txtCoin = powerUp.txtCoin = freeCoin.Coin = video.Coin = Add<AchivmentManager>("AchivmentManager").txtCoin = Add<Text>("txtcoin");
         new GameObject("EarnCanvas");
         Engine.Wire();
         // The name panel is one panel; the online buttons wait for the sign-in, as in the Inspector.
-        Object.FindObjectOfType<MainController>().panelUser = login.panelUser;
+        main.panelUser = login.panelUser;
         login.btnDefault.interactable = login.btnPro.interactable = login.btnTop.interactable = false;
         // The video's ball-4 buttons are the store's own, and the video panel is one panel.
-        TaplighScript video = store.taplighScritp;
         video.btnBuyBall4 = store.btnSale[3].gameObject;
         video.btnSelectBall4 = store.btnSelect[3].gameObject;
         video.btnBuyBall4Panel = store.btnBuyInfo.gameObject;

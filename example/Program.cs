@@ -26,6 +26,8 @@ public static class Program
             }
             catch (Exception e) { Console.WriteLine("error: " + e.GetBaseException().Message); }
         }
+        // As the engine does when the application quits.
+        PlayerPrefs.Save();
         server.Stop();
     }
 }

@@ -526,6 +526,7 @@ public class MatchScript : MonoBehaviour
 
     /// <summary>
     /// Sends a zeroed score with time "100000", far above the "0" and "10" sent while playing.
+    /// A bot game has no realtime game and sends nothing.
     /// </summary>
     public void SendEndScore()
     {
@@ -542,7 +543,8 @@ public class MatchScript : MonoBehaviour
         };
 
         bool ignoreWebhook = true;
-        backtoryRealtimeGame.SendGameEvent("Score", dataEnd, ignoreWebhook);
+        if (backtoryRealtimeGame != null)
+            backtoryRealtimeGame.SendGameEvent("Score", dataEnd, ignoreWebhook);
     }
 
     public IEnumerator IEstartRobatGame()

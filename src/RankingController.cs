@@ -504,10 +504,10 @@ public class RankingController : MonoBehaviour
         {
             panelrank[i].SetActive(true);
         }
-        StartCoroutine(LoadrankintotalFirst());
         StartCoroutine(LoadrankuserFirst());
         StartCoroutine(loadtopuserFirst());
         StartCoroutine(loadbottomuserFirst());
+        StartCoroutine(LoadrankintotalFirst());
         panelLoading.gameObject.SetActive(true);
         panelParentLeaderboard.gameObject.SetActive(false);
 

@@ -372,6 +372,8 @@ public class ScoreScript : MonoBehaviour
         cleanShotAudio = clean;
         isAmazingAudio = isAmazing;
         NumGoal++;
+        // The accuracy that Shot wrote on release is written again with this basket counted.
+        gameScript.txtaccuracy.text = Fa.faConvert((goal * 100f / (10 * round)).ToString("00") + " %");
         if (NumGoal > 1)
         {
             if (NumGoal < 10)
@@ -387,7 +389,7 @@ public class ScoreScript : MonoBehaviour
             {
                 imgNumGoal1.gameObject.SetActive(true);
                 imgNumGoal1.sprite = sprNumGoal[NumGoal % 10];
-                imgNumGoal2.sprite = sprNumGoal[NumGoal / 10];
+                imgNumGoal2.sprite = sprNumGoal[NumGoal / 10 % 10];
             }
             showSprite("numgoal");
         }

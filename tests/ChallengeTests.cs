@@ -1,4 +1,5 @@
 // Job 20: the challenge modes (Move, Dafe, Object) in the "GamePlayChallenge" scene.
+using System.Collections; // Fa
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -72,6 +73,24 @@ public class ChallengeTests : GameTest
         Tick(4);
         Assert.Contains("scene: MainMenu", Engine.Printed);
         Assert.Equal("GamePlayChallenge", Engine.ActiveScene);
+    }
+
+    [Fact]
+    public void ANewBestOpensItsRankingInTheMenuAtItsNewPlace()
+    {
+        Load("MainMenu");
+        Tick(1);
+        Tap("MainController.setUsername", "chBest");
+        Challenge("Move", 0);
+        Basket();
+        RunOut();
+        Tick(25);
+        Assert.True(Shown("panelFinishRound"));
+        Tap("ChallengeGameScript.openRankingObject");
+        Tick(4);
+        RankingController r = Find<RankingController>();
+        Assert.True(Shown("panelRankingChallenge"));
+        Assert.Equal((".1", Fa.faConvert("chBest")), (Label(r.txtRankChallenge[11]), Label(r.txtUsernameChallenge[0])));
     }
 
     [Fact]

@@ -71,6 +71,13 @@ public class CoreGameTests : GameTest
         int points = Points(x1, 1, true, 20) + Points(x2, 2, false, 20);
         Assert.Equal(points.ToString(), Clock.txtscore.text);
         Assert.Equal(points, PlayerPrefs.GetInt("totalRecord"));
+
+        // A streak past 99 shows its tens digit and goes on scoring.
+        Score.NumGoal = 99;
+        float x3 = BallX;
+        Shoot("Net1", "Net2");
+        Assert.Equal(Score.sprNumGoal[0], Score.imgNumGoal2.sprite);
+        Assert.Equal(points + Points(x3, 100, true, 20), PlayerPrefs.GetInt("totalRecord"));
     }
 
     [Fact]
@@ -83,6 +90,7 @@ public class CoreGameTests : GameTest
         Tick(4.5f);
         Assert.True(Shown("panelFinishRound"));
         Assert.Equal(Fa.faConvert("پایان مرحله"), Game.txtpanel.text);
+        Assert.Equal(Fa.faConvert("100 %"), Game.txtaccuracy.text);
         Assert.True(Shown("btnnext"));
 
         NextRound();
@@ -128,20 +136,25 @@ public class CoreGameTests : GameTest
         Assert.Equal(4, Server.Find(id).IdBall);
     }
 
-    [Fact]
-    public void TenMissesInRoundOneOfferOneResumeNotTheNextRoundAndTwoBallsCost500Coins()
+    [Theory]
+    [InlineData(false, 200)]
+    [InlineData(true, 0)]
+    public void TenMissesInRoundOneOfferOneResumeNotTheNextRoundAndTwoBallsFor500CoinsOrAVideo(bool video, int left)
     {
-        PlayerPrefs.SetInt("coin", 700);
+        PlayerPrefs.SetInt("coin", video ? 0 : 700);
         Play("startGame");
         for (int i = 0; i < 10; i++) Shoot("Ground");
         Tick(5);
         Assert.True(Shown("panelresume"));
         Assert.False(Shown("panelFinishRound"));
 
-        Tap("GameScript.minuse500coin");
-        Assert.Equal(200, PlayerPrefs.GetInt("coin"));
+        if (video) Tap("TaplighScriptCore.BtnTaplighResumeGame");
+        else Tap("GameScript.minuse500coin");
+        Tick(video ? 8.1f : 0);
+        Assert.Equal(left, PlayerPrefs.GetInt("coin"));
         Assert.Equal(2, Balls);
         Assert.False(Shown("panelresume"));
+        Assert.False(Shown("imgCoin"));
         Tick(8);
         Assert.Equal(Find<TextCore>().strRound[1], Game.txtRound.text);
         Shoot("Ground");
@@ -153,7 +166,7 @@ public class CoreGameTests : GameTest
 
         Tap("GameScript.minuse500coin");
         Assert.True(Shown("panelNoCoin"));
-        Assert.Equal(200, PlayerPrefs.GetInt("coin"));
+        Assert.Equal(left, PlayerPrefs.GetInt("coin"));
         Assert.Equal(0, Balls);
     }
 
@@ -294,6 +307,17 @@ public class CoreGameTests : GameTest
     }
 
     [Fact]
+    public void RoundElevenStartsWithItsBackgroundAndBall()
+    {
+        Play("startGame");
+        for (int r = 0; r < 10; r++) { Round("Net1", "Net2"); NextRound(); }
+        Assert.Equal(Find<TextCore>().strRound[10], Game.txtRound.text);
+        Assert.Equal(Clock.imgbackarray[10], Clock.backGroundImg.sprite);
+        Shoot();
+        Assert.Equal(1, Score.shoot);
+    }
+
+    [Fact]
     public void ShotBallTakesNoPowerUpAndDoubleScoreDoublesItsDistanceAndRefund()
     {
         PlayerPrefs.SetInt("doublescore", 2);
@@ -334,7 +358,7 @@ public class CoreGameTests : GameTest
     {
         Play("startGameTime");
         Player.Key(KeyCode.Escape);
-        Assert.True(Shown("pauseMenu"));
+        Assert.True(Shown("panelPauseGame"));
         float paused = Clock.deltaTime;
         Tick(2);
         Assert.Equal(paused, Clock.deltaTime);
@@ -348,6 +372,7 @@ public class CoreGameTests : GameTest
         Player.Key(KeyCode.Escape);
         Tap("GameScript.loadExit");
         Assert.True(Shown("panelExit"));
+        Assert.False(Shown("panelPauseGame"));
         Tap("GameScript.goToMainFunc", "MainMenu");
         Tick(1);
         Assert.Equal("MainMenu", Engine.ActiveScene);
@@ -397,7 +422,7 @@ public class CoreGameTests : GameTest
         Tap("TaplighScriptCore.BtnTaplighFreeCoin");
         Tick(10);
         Assert.Equal(160, PlayerPrefs.GetInt("coin"));
-        Assert.Equal("160", video.txtCoin.text);
+        Assert.Equal("160", Game.txtImgCoin.text);
         Assert.Equal(1, PlayerPrefs.GetInt("freecoin1"));
         Assert.Equal("\uFEEA\uFB91\uFEB3 " + PlayerPrefs.GetInt("randomNumberVideo"), video.txtBtnFreeCoin.text);
     }

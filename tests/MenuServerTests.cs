@@ -83,6 +83,11 @@ public class MenuServerTests : GameTest
         Assert.Equal(new[] { Fa.faConvert("hmLast"), Guest }, Texts(r.txtUsernameChallenge, 11, 2));
         Assert.Equal("", Label(r.txtUsername[12]));
 
+        // Both variants of the record ranking, the first one opened first.
+        Tap("RankingController.loadranktotalfirst");
+        Tick(3);
+        Assert.Equal(Guest, Label(r.txtUsername[12]));
+        Assert.Equal((0, 0), (PlayerPrefs.GetInt("achivment18"), PlayerPrefs.GetInt("achivment26")));
         Tap("RankingController.loadranktotal");
         Tick(3);
         Assert.Equal(new[] { "." + place, "." + (place + 1) }, Texts(r.txtRank, 11, 2));

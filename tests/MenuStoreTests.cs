@@ -271,7 +271,7 @@ public class MenuStoreTests : GameTest
             Assert.Equal(totals[slot - 1], Coin);
             Assert.Equal(1, PlayerPrefs.GetInt("freecoin" + slot));
         }
-        Assert.Equal("193", video.Coin.text);
+        Assert.Equal("193", Find<MainController>().txtcoin.text);
         Assert.Equal(Fa.faConvert(" سکه") + 66, video.txtBtnFreeCoin.text);
         Tap("TaplighScript.BtnTaplighFreeCoin");
         Tick(3);

@@ -177,6 +177,22 @@ public class OnlineTests : GameTest
     }
 
     [Fact]
+    public void HomeInABotGameForfeitsToTheBotsScore()
+    {
+        Menu(1000);
+        Random.InitState(2);   // the bot that wins, and has scored by then
+        Tap("MatchScript.connectRealTime", "1");
+        Tick(40);
+        Basket();
+        Player.Key(KeyCode.Home);
+        Tick(1);
+        Assert.Equal("0", Text("txtScoreMe"));
+        Assert.Equal(700, PlayerPrefs.GetInt("coin"));
+        Assert.Equal(0, PlayerPrefs.GetInt("cup"));
+        Assert.True(Object("btnMainMenu").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
     public void DoubleBoughtBeforeTheStartDoublesOneBasketAndTooFewCoinsRefuseMove()
     {
         Matched(800);
