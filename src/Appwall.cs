@@ -78,8 +78,8 @@ public class Appwall : MonoBehaviour {
 		yield return www;
 		if (www.isDone && www.bytesDownloaded > 0) {
 			yield return new WaitForSeconds (1f);
-			StartCoroutine (loadappwall (false));
-			StartCoroutine ("DownloadIcon");
+			yield return StartCoroutine (loadappwall (false));
+			yield return StartCoroutine ("DownloadIcon");
 			j = 0;
 			for (int i = 0; i < jsoncount; i++) {
 				if (!isinstall [i]) {
@@ -187,8 +187,6 @@ public class Appwall : MonoBehaviour {
 			limgicon [i] = Sprite.Create (_www.texture, new Rect (0, 0, _www.texture.width, _www.texture.height), new Vector2 (.5f, .5f), 100.0f);
 
 		}
-		yield return new WaitForSeconds (2f);
-
 	}
 
 	//check is app installed

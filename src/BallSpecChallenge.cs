@@ -121,12 +121,13 @@ public class BallSpecChallenge : MonoBehaviour
     /// </summary>
     void OnTriggerEnter2D(Collider2D other)
     {
-        // After scoring, "Net1" is ignored so the same ball cannot arm a second basket.
+        // After scoring, "Net1" and "Net2" are ignored so the same ball cannot score a second
+        // basket, e.g. by bouncing back up through the lower net.
         if(other.gameObject.tag == "Net1"  && !score)
         {
             fist_check = true;
         }
-        if (other.gameObject.tag == "Net2" && fist_check  && can )
+        if (other.gameObject.tag == "Net2" && fist_check  && can && !score)
         {
             if (fist_check == true)
             {              

@@ -58,8 +58,10 @@ public class ChallengeShowScript : MonoBehaviour
             // green.
             temp = deltaTime / ((mytime * 2000) / 33f);
             fillslider.color = Color.Lerp(Color.red, Color.green, temp);
+            // Shown as seconds and hundredths: m counts steps of 60 ticks (about a second), s the
+            // hundredths of the step under way.
             int m = (int)deltaTime / 60;
-            int s = (int)deltaTime % 100;
+            int s = (int)deltaTime % 60 * 100 / 60;
             // Below 10 s of ticks the timer animates and the stopwatch sound loops.
             if (deltaTime < calcuteTime(10))
             {

@@ -164,7 +164,7 @@ public class CoreHelp : MonoBehaviour {
 				isUse = false;
 				float x = BALLS.transform.position.x;
 				x = x - 4;
-				BALLS.transform.position = new Vector2 (x, BALLS.transform.position.y);
+				BALLS.transform.position = new Vector3 (x, BALLS.transform.position.y, BALLS.transform.position.z);
 			}
 
 	}

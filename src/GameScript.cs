@@ -196,7 +196,7 @@ public class GameScript : MonoBehaviour {
 	
 		Load();
 
-        txtnumball.text = "10";
+        txtnumball.text = PlayerPrefs.GetInt("balls", 0).ToString();
 		txtscore.text = "0";
 
 		PlayerPrefs.Save (); 
@@ -294,13 +294,13 @@ public class GameScript : MonoBehaviour {
 			animDbl.Play ("PowerUpanim");
 			rayOfDouble.gameObject.SetActive (true);
 			PlayerPrefs.SetInt ("achivment25", PlayerPrefs.GetInt ("achivment25", 0) + 1);
-			PlayerPrefs.Save ();
-			// Double score is applied by scoreScript through dscore. This use writes the new count
-			// but relies on the earlier Save call above it.
+			// Double score is applied by scoreScript through dscore. The new count is saved right
+			// away, as the other power-ups do.
 			scoreScript.dscore = true;
 			useDblBool = true;
 			doublesconum--;
 			PlayerPrefs.SetInt ("doublescore", doublesconum);
+			PlayerPrefs.Save ();
 			txtnumdbl.text = doublesconum.ToString();
 			audioSourcePowerUp.clip =audioPowerUp [2];
 			audioSourcePowerUp.Play ();
@@ -448,7 +448,7 @@ public class GameScript : MonoBehaviour {
 		// point1 ends up as the old total minus the new total, so -point1 is what this round
 		// added. For example, going from 30 to 45 gives point1 = -15, and 15 is passed on as the
 		// round's points.
-		point1 = points;
+		point1 = total;
 		points = lpoints;
 		point1 -= points;
 		combo = lcombo;
@@ -1226,8 +1226,8 @@ public class GameScript : MonoBehaviour {
 		StartCoroutine ("waitdblcoin");
     }
     /// <summary>
-    /// Replays the coin box and starts the double-coin countdown. animationBoxCoin also starts that
-    /// countdown at its end, so two countdowns run on the shared timeSlider.
+    /// Replays the coin box. A double-coin countdown still running is stopped and its value reset,
+    /// because animationBoxCoin starts a new one at its end on the shared timeSlider.
     /// </summary>
     public void btnww()
     {
@@ -1236,15 +1236,16 @@ public class GameScript : MonoBehaviour {
 
      
         imgCoin.gameObject.SetActive(true);
+        StopCoroutine("waitdblcoin");
+        timeSlider = 1000;
         StartCoroutine(animationBoxCoin());
-        StartCoroutine("waitdblcoin");
 
     }
 	private int displayScore ;
 	/// <summary>
 	/// Counts up in steps of 4 and may overshoot. For example, a target of 150 reaches 152 and is
-	/// then set back to 150. displayScore is shared with counterImgCoin, which runs at the same
-	/// time, so each can move the other's value.
+	/// then set back to 150. counterImgCoin, which runs at the same time, counts in its own
+	/// variable.
 	/// </summary>
 	private IEnumerator counterScores(int numberOfCoinRound)
 	{
@@ -1278,7 +1279,7 @@ public class GameScript : MonoBehaviour {
 	{
 		// Starts from the stored balance and counts up in steps of 3 to balance + award. Any
 		// overshoot is corrected and written back to the coin key.
-		displayScore = PlayerPrefs.GetInt ("coin",0);
+		int displayScore = PlayerPrefs.GetInt ("coin",0);
 		numberOfCoinRound += displayScore;
 		while (displayScore < numberOfCoinRound)
 		{

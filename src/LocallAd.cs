@@ -12,7 +12,6 @@ public class LocallAd : MonoBehaviour
 	public Image imglocalad;
     public GameObject panelLocalAd;
 	void Awake () {
-		StartCoroutine(LoadAd());	
 		StartCoroutine(DownloadAd());	
 	}
 	
@@ -48,12 +47,15 @@ public class LocallAd : MonoBehaviour
 
 
 	IEnumerator DownloadAd() {
-		yield return new WaitForSeconds (2f);
+		yield return StartCoroutine(LoadAd());
+		if (string.IsNullOrEmpty(linkpic))
+			yield break;
 
 		WWW www = new WWW (linkpic);
 		yield return www;
   
-		imglocalad.sprite = Sprite.Create (www.texture, new Rect (0, 0, www.texture.width, www.texture.height),new Vector2(0.5f,0.5f), 100.0f);
+		if (www.error == null)
+			imglocalad.sprite = Sprite.Create (www.texture, new Rect (0, 0, www.texture.width, www.texture.height),new Vector2(0.5f,0.5f), 100.0f);
 	}
 	
 	public void closePanelOurOtherGame()

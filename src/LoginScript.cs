@@ -138,6 +138,7 @@ public class LoginScript : MonoBehaviour {
         BacktoryUser.LogoutInBackground();
         PlayerPrefs.SetString("busername", "null");
         PlayerPrefs.SetString("bpassword", "null");
+        PlayerPrefs.Save();
     }
 
 

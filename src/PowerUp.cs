@@ -331,8 +331,8 @@ public class PowerUp : MonoBehaviour
     }
 
     /// <summary>
-    /// Costs 300 coins. The cap check here is below 3, while the green marker appears only at 4. It
-    /// uses timed marker index 2.
+    /// Costs 300 coins. The cap check here is below 3, and the green marker appears at that cap, 3.
+    /// It uses timed marker index 2.
     /// </summary>
     public void buyIncTime()
     {
@@ -344,7 +344,7 @@ public class PowerUp : MonoBehaviour
                 PlayerPrefs.SetInt("coin", coin - 300);
                 txtCoin.text = PlayerPrefs.GetInt("coin", 0).ToString();
                 incraseTime++;
-                if (incraseTime == 4)
+                if (incraseTime == 3)
                 {
                     imgRedTime[2].gameObject.SetActive(false);
                     imgGreenTime[2].gameObject.SetActive(true);

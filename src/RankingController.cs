@@ -158,7 +158,7 @@ public class RankingController : MonoBehaviour
             JsonData json = JsonMapper.ToObject(_www.text);
             if (json.Count > 0)
             {
-                for(int i = 0; i < 10; i++)
+                for(int i = 0; i < 10 && i < json.Count; i++)
                 {
                         txtRank[i].text = "." + (i + 1).ToString();
                         txtUsername[i].text = (Fa.faConvert(((json[i]["Username"]).ToString())));
@@ -172,11 +172,11 @@ public class RankingController : MonoBehaviour
                 scrollbarRank.verticalNormalizedPosition = 1;
                 
                
-                if(rankUserRecord <= 5)
+                if(rankUserRecord > 0 && rankUserRecord <= 5)
                 {
                     PlayerPrefs.SetInt("achivment26", 1);
                 }
-                if (rankUserRecord <= 10)
+                if (rankUserRecord > 0 && rankUserRecord <= 10)
                 {
                     PlayerPrefs.SetInt("achivment18", 1);
                     panelShowUsers.offsetMin = new Vector2(24, 32);
@@ -233,7 +233,7 @@ public class RankingController : MonoBehaviour
             JsonData json = JsonMapper.ToObject(_www.text);
             if (json.Count > 0)
             {
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < 10 && i < json.Count; i++)
                 {
 
 
@@ -250,11 +250,11 @@ public class RankingController : MonoBehaviour
             scrollbarRank.verticalNormalizedPosition = 1;
 
 
-            if (rankUserRecord <= 5)
+            if (rankUserRecord > 0 && rankUserRecord <= 5)
             {
                 PlayerPrefs.SetInt("achivment26", 1);
             }
-            if (rankUserRecord <= 10)
+            if (rankUserRecord > 0 && rankUserRecord <= 10)
             {
                 PlayerPrefs.SetInt("achivment18", 1);
                 panelShowUsers.offsetMin = new Vector2(24, 32);
@@ -522,7 +522,7 @@ public class RankingController : MonoBehaviour
             JsonData json = JsonMapper.ToObject(_www.text);
             if (json.Count > 0)
             {
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < 10 && i < json.Count; i++)
                 {
 
 
@@ -540,11 +540,11 @@ public class RankingController : MonoBehaviour
             scrollbarRank.verticalNormalizedPosition = 1;
 
 
-            if (rankUserTime <= 5)
+            if (rankUserTime > 0 && rankUserTime <= 5)
             {
                 PlayerPrefs.SetInt("achivment26", 1);
             }
-            if (rankUserTime <= 10)
+            if (rankUserTime > 0 && rankUserTime <= 10)
             {
                 PlayerPrefs.SetInt("achivment18", 1);
                 panelShowUsers.offsetMin = new Vector2(24, 32);
@@ -702,7 +702,7 @@ public class RankingController : MonoBehaviour
             JsonData json = JsonMapper.ToObject(_www.text);
             if (json.Count > 0)
             {
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < 10 && i < json.Count; i++)
                 {
 
                     txtRank[i].text = "." + (i + 1).ToString();
@@ -717,11 +717,11 @@ public class RankingController : MonoBehaviour
             scrollbarRank.verticalNormalizedPosition = 1;
 
 
-            if (rankUserGoal <= 5)
+            if (rankUserGoal > 0 && rankUserGoal <= 5)
             {
                 PlayerPrefs.SetInt("achivment26", 1);
             }
-            if (rankUserGoal <= 10)
+            if (rankUserGoal > 0 && rankUserGoal <= 10)
             {
                 PlayerPrefs.SetInt("achivment18", 1);
                 panelShowUsers.offsetMin = new Vector2(24, 32);
@@ -887,7 +887,7 @@ public class RankingController : MonoBehaviour
             JsonData json = JsonMapper.ToObject(_www.text);
             if (json.Count > 0)
             {
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < 10 && i < json.Count; i++)
                 {
 
 
@@ -903,7 +903,7 @@ public class RankingController : MonoBehaviour
             scrollRanking.verticalNormalizedPosition = 1;
 
 
-            if (rankUserDafe <= 10)
+            if (rankUserDafe > 0 && rankUserDafe <= 10)
             {
                 rectPanelRanking.offsetMin = new Vector2(24, 32);
                 rectPanelRanking.offsetMax = new Vector2(-46, 0);
@@ -1060,7 +1060,7 @@ public class RankingController : MonoBehaviour
             JsonData json = JsonMapper.ToObject(_www.text);
             if (json.Count > 0)
             {
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < 10 && i < json.Count; i++)
                 {
 
 
@@ -1077,7 +1077,7 @@ public class RankingController : MonoBehaviour
             scrollRanking.verticalNormalizedPosition = 1;
 
 
-            if (rankUserMove <= 10)
+            if (rankUserMove > 0 && rankUserMove <= 10)
             {
                 rectPanelRanking.offsetMin = new Vector2(24, 32);
                 rectPanelRanking.offsetMax = new Vector2(-46, 0);
@@ -1233,7 +1233,7 @@ public class RankingController : MonoBehaviour
             JsonData json = JsonMapper.ToObject(_www.text);
             if (json.Count > 0)
             {
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < 10 && i < json.Count; i++)
                 {
 
 
@@ -1250,7 +1250,7 @@ public class RankingController : MonoBehaviour
             scrollRanking.verticalNormalizedPosition = 1;
 
 
-            if (rankUserObject <= 10)
+            if (rankUserObject > 0 && rankUserObject <= 10)
             {
                 rectPanelRanking.offsetMin = new Vector2(24, 32);
                 rectPanelRanking.offsetMax = new Vector2(-46, 0);

@@ -129,14 +129,15 @@ public class ScoreScriptOnline : MonoBehaviour
     void OnApplicationPause(bool pauseStatus)
     {
         // On pause the match is reported as ended, this player's score is zeroed, and the opponent
-        // gets a random score of 2000–13999. With fTimePlayer at 0, Update then takes the branch
-        // where the opponent is ahead, which records the match as over without giving this player
-        // a cup or coin.
+        // gets a random score of 2000–13999 (a bot keeps it as its own, which Update shows). With
+        // fTimePlayer at 0, Update then takes the branch where the opponent is ahead, which
+        // records the match as over without giving this player a cup or coin.
         if (pauseStatus)
         {
             matchScript.SendEndScore();
             txtScoreMe.text ="0";
-            txtScorePlayer.text = UnityEngine.Random.Range(2000, 14000).ToString();
+            scoreRobat = UnityEngine.Random.Range(2000, 14000);
+            txtScorePlayer.text = scoreRobat.ToString();
             fTimePlayer = 0;
             PlayerPrefs.SetFloat("deltatimeonline",0);
         }   
@@ -150,7 +151,6 @@ public class ScoreScriptOnline : MonoBehaviour
         // this frame.
         if (Input.GetKeyDown(KeyCode.Home) || Input.GetKeyDown(KeyCode.Menu))
         {
-            matchScript.SendEndScore();
             OnApplicationPause(true);
             return;
         }
@@ -209,16 +209,16 @@ public class ScoreScriptOnline : MonoBehaviour
 
 
             // This compares the displayed accuracy strings, not numbers. The "00" format in
-            // FixedUpdate pads both to two digits so that string order follows value order, e.g.
-            // "07 %" against "45 %".
-            if (String.Compare(txtAccPlayer.text, txtAccuracy.text) == 1)
+            // FixedUpdate pads both to two digits, and the padding here to the width of "100 %",
+            // so that string order follows value order, e.g. "007 %" against "045 %" or "100 %".
+            if (String.Compare(txtAccPlayer.text.PadLeft(5, '0'), txtAccuracy.text.PadLeft(5, '0')) == 1)
             {
                 imgAccMe.gameObject.SetActive(true);
                 imgGoldAccMe.gameObject.SetActive(false);
                 imgAccPlayer.gameObject.SetActive(false);
                 imgGoldAccPlayer.gameObject.SetActive(true);
             }
-            else if (String.Compare(txtAccPlayer.text, txtAccuracy.text) == -1)
+            else if (String.Compare(txtAccPlayer.text.PadLeft(5, '0'), txtAccuracy.text.PadLeft(5, '0')) == -1)
             {
                 imgAccMe.gameObject.SetActive(false);
                 imgGoldAccMe.gameObject.SetActive(true);

@@ -93,8 +93,10 @@ public class ShowScore : MonoBehaviour
             temp = deltaTime / (mytime * 2000 / 33);
             fillslider.color = Color.Lerp(Color.red, Color.green, temp);
             // chornometer
+            // Shown as seconds and hundredths: m counts steps of 60 ticks (about a second), s the
+            // hundredths of the step under way.
             int m = (int)(deltaTime / 60);
-            int s = (int)(deltaTime % 100);
+            int s = (int)(deltaTime % 60 * 100 / 60);
 
             // calcuteTime(10) is about 606 ticks; under that the warning animation and stopwatch
             // sound run.

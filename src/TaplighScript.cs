@@ -200,7 +200,7 @@ public class TaplighScript : MonoBehaviour {
                 panelError.SetActive(true);
             }
         }
-        else if (PlayerPrefs.GetInt("videocoin", 0) == 3)
+        else if (PlayerPrefs.GetInt("videocoin", 0) == 2)
         {
             if (PlayerPrefs.GetInt(freecoinstep2Zone) == 0) { panelWait.gameObject.SetActive(true); LoadAd(freecoinstep2Zone); yield return new WaitForSeconds(6); panelWait.SetActive(false); }
             if (PlayerPrefs.GetInt(freecoinstep2Zone) == 1)
@@ -214,7 +214,7 @@ public class TaplighScript : MonoBehaviour {
                 panelError.SetActive(true);
             }
         }
-        else if (PlayerPrefs.GetInt("videocoin", 0) == 2)
+        else if (PlayerPrefs.GetInt("videocoin", 0) == 3)
         {
             if (PlayerPrefs.GetInt(freecoinstep3Zone) == 0) { panelWait.gameObject.SetActive(true); LoadAd(freecoinstep3Zone); yield return new WaitForSeconds(6); panelWait.SetActive(false); }
             if (PlayerPrefs.GetInt(freecoinstep3Zone) == 1)
@@ -269,7 +269,7 @@ public class TaplighScript : MonoBehaviour {
     void GiftCoinStep()
     {
         Debug.Log("start request ad Playerprefs videocoin>>>>" + PlayerPrefs.GetInt("videocoin", 0));
-        if (PlayerPrefs.GetInt("videocoin", 0) == 1)
+        if (PlayerPrefs.GetInt("videocoin", 0) == 1 || PlayerPrefs.GetInt("videocoin", 0) == 0)
         {
             PlayerPrefs.SetInt("videocoin", 2);
             txtPanelVideo.text = Fa.faConvert("آیا مایلید با دیدن فیلم 30 سکه بدست بیاری؟");

@@ -21,6 +21,8 @@ public class TaplighScriptChallenge : MonoBehaviour
         TaplighInterface.Instance.InitializeTapligh(this.sdkToken);
         GetResultArguments("0;;;");
         this.SetTestMode(false);
+        // A ready flag saved by an earlier run of the game is stale: that run's loaded ad is gone.
+        PlayerPrefs.SetInt(continueRoundZone, 0);
         this.LoadAd(afterChallengeZone);
     }
 

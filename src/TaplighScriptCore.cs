@@ -61,6 +61,11 @@ public class TaplighScriptCore : MonoBehaviour
         // With "0;;;" this yields ["0", ""].
         GetResultArguments("0;;;");
         SetTestMode(false);
+        // A ready flag saved by an earlier run of the game is stale: that run's loaded ad is gone.
+        // The menu clears the flags of the zones it shares with this script.
+        PlayerPrefs.SetInt(continueRoundZone, 0);
+        PlayerPrefs.SetInt(doubleCoinZone, 0);
+        PlayerPrefs.SetInt(completeDotePowerUpZone, 0);
         // Preloads the end-of-round zone so StartVideoRound3 usually finds it ready without
         // waiting.
         LoadAd(afterRoundZone);

@@ -73,27 +73,11 @@ public class videoCoinFreeScript : MonoBehaviour{
         int Hour = int.Parse(newTimeString[3]);
         int Minute = int.Parse(newTimeString[4]);
         int Second = int.Parse(newTimeString[5]);
-        DateTime dt_remainTimeToUpgrade = DateTime.Now;
-
-        if (Year >= DateTime.Now.Year)
-        {
-            if (Month >= DateTime.Now.Month)
-            {
-                var last = new TimeSpan(Day, Hour, Minute, Second);
-                TimeSpan current = new TimeSpan(DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute,
-                    DateTime.Now.Second);
-                var correctTime = last - current;
-                // Only the hour, minute and second parts count, so the result is under one day.
-                // Example: end 6,01:30:00 minus now 5,23:00:00 = 2:30:00 = 9000 s. A past end time
-                // gives a negative value, which is clamped below.
-                chornoTimeCounter = correctTime.Hours * 3600 + correctTime.Minutes * 60 + correctTime.Seconds;
-
-            }
-            else
-                chornoTimeCounter = 0;
-        }
-        else
-            chornoTimeCounter = 0;
+        // The day is counted from the first of the stored month, so a day past the month's end
+        // rolls into the next month (and year). Example: "2026,12,32,1,30,0" ends on 1 January
+        // 2027 at 01:30:00. A past end time gives a negative value, which is clamped below.
+        DateTime dt_remainTimeToUpgrade = new DateTime(Year, Month, 1).AddDays(Day - 1).Add(new TimeSpan(Hour, Minute, Second));
+        chornoTimeCounter = (int)(dt_remainTimeToUpgrade - DateTime.Now).TotalSeconds;
         if (chornoTimeCounter <= 0)
             chornoTimeCounter = 0;
         StartCoroutine(IEtimeRemain(chornoTimeCounter));
@@ -137,24 +121,8 @@ public class videoCoinFreeScript : MonoBehaviour{
         int Hour = int.Parse(newTimeString[3]);
         int Minute = int.Parse(newTimeString[4]);
         int Second = int.Parse(newTimeString[5]);
-        DateTime dt_remainTimeToUpgrade = DateTime.Now;
-
-        if (Year >= DateTime.Now.Year)
-        {
-            if (Month >= DateTime.Now.Month)
-            {
-                var last = new TimeSpan(Day, Hour, Minute, Second);
-                TimeSpan current = new TimeSpan(DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute,
-                    DateTime.Now.Second);
-                var correctTime = last - current;
-                chornoTimeCounter = correctTime.Hours * 3600 + correctTime.Minutes * 60 + correctTime.Seconds;
-
-            }
-            else
-                chornoTimeCounter = 0;
-        }
-        else
-            chornoTimeCounter = 0;
+        DateTime dt_remainTimeToUpgrade = new DateTime(Year, Month, 1).AddDays(Day - 1).Add(new TimeSpan(Hour, Minute, Second));
+        chornoTimeCounter = (int)(dt_remainTimeToUpgrade - DateTime.Now).TotalSeconds;
         if (chornoTimeCounter <= 0)
             chornoTimeCounter = 0;
         if (i == 1)

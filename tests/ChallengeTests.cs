@@ -100,10 +100,14 @@ public class ChallengeTests : GameTest
         ChallengeGameScript game = Find<ChallengeGameScript>();
         ChallengeScoreScript score = Find<ChallengeScoreScript>();
         Assert.False(game.endtime);
+        int shown = int.MaxValue;   // the clock's seconds and hundredths, as one number
         for (int i = 0; i < 5000 && !game.endtime; i++)
         {
             Assert.False(score.isFinishTime);
             Engine.Frame();
+            int now = int.Parse(Label(Clock.chornometer).Replace(":", ""));
+            Assert.True(now <= shown, now + " after " + shown);
+            shown = now;
         }
         Assert.True(game.endtime);
         Assert.True(score.isFinishTime);
@@ -118,6 +122,7 @@ public class ChallengeTests : GameTest
     [InlineData(false)]
     public void WithTooFewCoinsTheContinueIsRefusedAndAVideoContinuesUnlessItFailsToLoad(bool adLoads)
     {
+        PlayerPrefs.SetInt("YOUR_CONTINUE_ROUND_ZONE_ID", 1);   // ready in an earlier run of the game
         Challenge("Object", 300);
         Assert.NotNull(Object("Object1(Clone)") ?? Object("Object2(Clone)") ?? Object("Object3(Clone)") ?? Object("Object4(Clone)"));
         RunOut();
@@ -143,6 +148,7 @@ public class ChallengeTests : GameTest
         for (int i = 0; i < 12; i++)
         {
             Basket();
+            Player.Touch("Net2");   // back up through the lower net: still one basket
             Tick(1.1f);
         }
         Assert.InRange(Clock.deltaTime, Clock.calcuteTime(40) - 60, Clock.calcuteTime(40));

@@ -60,7 +60,7 @@ public class CoreGameTests : GameTest
         float x1 = BallX;
         Shoot("Net1", "Net2");
         float x2 = BallX;
-        Shoot("Rim", "Net1", "Net2");
+        Shoot("Rim", "Net1", "Net2", "Net2");   // the last: back up through the lower net
         Assert.True(Shown("goNumGoal"));
         Assert.Equal(Score.sprNumGoal[2], Score.imgNumGoal2.sprite);
         Tick(1.5f);
@@ -142,6 +142,7 @@ public class CoreGameTests : GameTest
     public void TenMissesInRoundOneOfferOneResumeNotTheNextRoundAndTwoBallsFor500CoinsOrAVideo(bool video, int left)
     {
         PlayerPrefs.SetInt("coin", video ? 0 : 700);
+        PlayerPrefs.SetInt("YOUR_CONTINUE_ROUND_ZONE_ID", 1);   // ready in an earlier run of the game
         Play("startGame");
         for (int i = 0; i < 10; i++) Shoot("Ground");
         Tick(5);
@@ -218,7 +219,14 @@ public class CoreGameTests : GameTest
         Player.Touch("Net2");
         Assert.InRange(Clock.deltaTime - before, Clock.calcuteTime(3) - 2, Clock.calcuteTime(3));
 
-        Tick(30);
+        int shown = int.MaxValue;   // the clock's seconds and hundredths, as one number
+        for (int i = 0; i < 1500; i++)
+        {
+            Engine.Frame();
+            int now = int.Parse(Clock.chornometer.text.Replace(":", ""));
+            Assert.True(now <= shown, now + " after " + shown);
+            shown = now;
+        }
         Assert.True(Clock.deltaTime < Clock.calcuteTime(10));
         Assert.Equal("Timeranim", Clock.timeranim.state);
         Assert.False(Shown("panelresume"));
@@ -304,6 +312,15 @@ public class CoreGameTests : GameTest
         Tick(10);
         Assert.Equal(2 * box, PlayerPrefs.GetInt("coin"));
         Assert.Equal((2 * box).ToString(), Game.txtImgCoin.text);
+
+        // The box again while its countdown runs: one countdown closes the panel, then none runs.
+        Tap("GameScript.btnww");
+        Tick(30);
+        Assert.False(Shown("paneldoublecoin"));
+        Assert.Equal(3 * box, PlayerPrefs.GetInt("coin"));
+        float slider = Game.sliderPanelDuble.value;
+        Tick(1);
+        Assert.Equal(slider, Game.sliderPanelDuble.value);
     }
 
     [Fact]

@@ -27,6 +27,7 @@ public abstract class GameTest : System.IDisposable
         BacktoryHost.Reset();
         TaplighInterface.LoadError = null;
         TaplighInterface.ShowResult = AdResult.AD_VIDEO_CLOSED_AFTER_FULL_VIEW;
+        TaplighInterface.Loaded.Clear();
         AndroidDevice.Installed.Clear();
         AndroidDevice.Activities.Clear();
         Application.OpenedUrls.Clear();

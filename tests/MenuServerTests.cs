@@ -2,7 +2,9 @@
 // name and rankings, other apps, our other game, reminders, account, achievements, modes and returns.
 using System;
 using System.Collections;
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Assets.SimpleAndroidNotifications;
 using Backtory.Core.Public;
 using UnityEngine;
@@ -95,6 +97,42 @@ public class MenuServerTests : GameTest
         Assert.All(r.panelrank.Take(3), p => Assert.True(p.activeSelf));
         Assert.DoesNotContain(r.imgGreen.Take(10), i => i.gameObject.activeSelf);
         Assert.Equal((0, 0), (PlayerPrefs.GetInt("achivment18"), PlayerPrefs.GetInt("achivment26")));
+    }
+
+    [Fact]
+    public void WithFewerThanTenPlayersTheRankingsShowThemAndAPlayerWithoutARowIsNotMarked()
+    {
+        string data = Path.GetTempFileName();
+        JsonNode json = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "data.json")));
+        json["Players"] = new JsonArray();
+        File.WriteAllText(data, json.ToJsonString());
+        GameServer.Server small = new GameServer.Server(data);
+        string url = WWW.BaseUrl;
+        WWW.BaseUrl = small.Start();
+        try
+        {
+            Load("MainMenu");
+            Tick(1);
+            RankingController r = Find<RankingController>();
+            Tap("RankingController.loadranktotal");
+            Tick(3);
+            Assert.True(r.panelParentLeaderboard.activeSelf);
+            Assert.DoesNotContain(r.imgGreen.Take(10), i => i.gameObject.activeSelf);
+            Assert.Equal((0, 0), (PlayerPrefs.GetInt("achivment18"), PlayerPrefs.GetInt("achivment26")));
+
+            Name("hmOnly", 10);
+            Name("hmSecond", 5);
+            Tap("RankingController.loadranktotal");
+            Tick(3);
+            Assert.True(r.panelParentLeaderboard.activeSelf);
+            Assert.Equal(Fas("hmOnly", "hmSecond"), Texts(r.txtUsername, 0, 2));
+            Assert.True(r.imgGreen[1].gameObject.activeSelf);
+            Tap("RankingController.LoadMoveRanking");
+            Tick(3);
+            Assert.True(r.panelParentRankingChallegne.activeSelf);
+            Assert.Equal(Fas("hmOnly", "hmSecond"), Texts(r.txtUsernameChallenge, 0, 2));
+        }
+        finally { WWW.BaseUrl = url; small.Stop(); }
     }
 
     [Fact]
@@ -212,6 +250,16 @@ public class MenuServerTests : GameTest
         ad.panelLocalAd.SetActive(true);
         Tap("LocallAd.closePanelOurOtherGame");
         Assert.False(ad.panelLocalAd.activeSelf);
+    }
+
+    [Fact]
+    public void WithNoServerThePromotionAsksForNoPicture()
+    {
+        string url = WWW.BaseUrl;
+        WWW.BaseUrl = null;
+        try { Load("MainMenu"); Tick(3); }
+        finally { WWW.BaseUrl = url; }
+        Assert.Null(Find<LocallAd>().imglocalad.sprite);
     }
 
     [Fact]

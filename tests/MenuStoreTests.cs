@@ -309,14 +309,18 @@ public class MenuStoreTests : GameTest
         Assert.True(video.btnfreecoinvideo.interactable);
     }
 
-    [Fact]
-    public void TheVideoStepsPayTwentyThirtyAndFiftyInTurn()
+    // Past the first starts the rested coin video offers the first step; a new player's step
+    // button starts from it too.
+    [Theory]
+    [InlineData(2)]
+    [InlineData(0)]
+    public void TheVideoStepsPayTwentyThirtyAndFiftyInTurn(int helpSceneShow)
     {
-        PlayerPrefs.SetInt("isHelpSceneShow", 2);
+        PlayerPrefs.SetInt("isHelpSceneShow", helpSceneShow);
         Load("MainMenu");
         TaplighScript video = Find<TaplighScript>();
         Tick(0.1f);
-        Assert.True(video.panelVideo.activeSelf);
+        Assert.Equal(helpSceneShow == 2, video.panelVideo.activeSelf);
         foreach (int total in new[] { 20, 50, 100 })
         {
             Tap("TaplighScript.BtnTaplighVideoStep");

@@ -176,14 +176,16 @@ public class OnlineTests : GameTest
         Assert.True(Object("btnMainMenu").GetComponent<Button>().interactable);
     }
 
-    [Fact]
-    public void HomeInABotGameForfeitsToTheBotsScore()
+    [Theory]
+    [InlineData(40)]   // a basket, and the bot has scored by then
+    [InlineData(19)]   // before the first ball and the bot's first basket
+    public void HomeInABotGameForfeitsToTheBotsScore(float wait)
     {
         Menu(1000);
-        Random.InitState(2);   // the bot that wins, and has scored by then
+        Random.InitState(2);   // the bot that wins
         Tap("MatchScript.connectRealTime", "1");
-        Tick(40);
-        Basket();
+        Tick(wait);
+        if (wait > 19) Basket();
         Player.Key(KeyCode.Home);
         Tick(1);
         Assert.Equal("0", Text("txtScoreMe"));
@@ -229,7 +231,10 @@ public class OnlineTests : GameTest
         int points = Basket();
         Tick(90);
         Assert.True(Shown("panelFinish"));
-        Assert.True(int.Parse(Find<ScoreScriptOnline>().txtScorePlayer.text) > points);
+        ScoreScriptOnline score = Find<ScoreScriptOnline>();
+        Assert.True(int.Parse(score.txtScorePlayer.text) > points);
+        Assert.Equal("100 %", Label(score.txtAccuracy));
+        Assert.True(score.imgGoldAccMe.gameObject.activeSelf && !score.imgGoldAccPlayer.gameObject.activeSelf);
         Assert.Equal(700, PlayerPrefs.GetInt("coin"));
         Assert.Equal(0, PlayerPrefs.GetInt("cup"));
         Assert.True(Object("btnMainMenu").GetComponent<Button>().interactable);

@@ -1,7 +1,9 @@
 // A plain stand-in for the Tapligh rewarded-video SDK, not the real SDK. By default a load is ready
 // and a shown ad is watched to its end; the static settings below (for the host or a test) make
-// loads fail or ads end otherwise. Answers come on a later frame, never inside the call.
+// loads fail or ads end otherwise. A unit shows only once it has loaded, and each load shows once;
+// otherwise the answer is NO_AD_READY. Answers come on a later frame, never inside the call.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public enum AdResult
@@ -43,6 +45,8 @@ public class TaplighInterface
     public static LoadErrorStatus? LoadError;
     /// How every shown ad ends.
     public static AdResult ShowResult = AdResult.AD_VIDEO_CLOSED_AFTER_FULL_VIEW;
+    /// The units loaded in this run and not shown yet.
+    public static readonly HashSet<string> Loaded = new HashSet<string>();
 
     static int tokens;
 
@@ -60,14 +64,14 @@ public class TaplighInterface
     {
         Engine.NextFrame(() =>
         {
-            if (LoadError == null) OnLoadReadyListener?.Invoke(unit, NewToken());
+            if (LoadError == null) { Loaded.Add(unit); OnLoadReadyListener?.Invoke(unit, NewToken()); }
             else OnLoadErrorListener?.Invoke(unit, LoadError.Value);
         });
     }
 
     public void ShowAd(string unit)
     {
-        Engine.NextFrame(() => OnAdListener?.Invoke(ShowResult, NewToken()));
+        Engine.NextFrame(() => OnAdListener?.Invoke(Loaded.Remove(unit) ? ShowResult : AdResult.NO_AD_READY, NewToken()));
     }
 
     static string NewToken() { return "token-" + (++tokens); }
