@@ -194,13 +194,13 @@ public class GameScriptOnline : MonoBehaviour
             animMove.Play("PowerUpanim");
             rayMove.gameObject.SetActive(true);
 
-            float RO = GameObject.Find("BallOnline(Clone)").GetComponent<Transform>().position.x;
-            RO -= 2;
-            if (RO <= -4.43f)
+            float ballX = GameObject.Find("BallOnline(Clone)").GetComponent<Transform>().position.x;
+            ballX -= 2;
+            if (ballX <= -4.43f)
             {
-                RO = -4.43f;
+                ballX = -4.43f;
             }
-            GameObject.Find("BallOnline(Clone)").GetComponent<Transform>().position = new Vector2(RO, GameObject.Find("BallOnline(Clone)").GetComponent<Transform>().position.y);
+            GameObject.Find("BallOnline(Clone)").GetComponent<Transform>().position = new Vector2(ballX, GameObject.Find("BallOnline(Clone)").GetComponent<Transform>().position.y);
 
 
 
@@ -261,15 +261,15 @@ public class GameScriptOnline : MonoBehaviour
 
     IEnumerator IEsliderPowerUp()
     {
-        float RO = 500;
-        float TmpV = 0;
-        while (RO >= 0)
+        float timeSlider = 500;
+        float temp = 0;
+        while (timeSlider >= 0)
         {
-            sliderPanelPowerup.value = RO;
-            TmpV = RO / 500;
-            imgFillSlider.color = Color.Lerp(Color.red, Color.green, TmpV);
+            sliderPanelPowerup.value = timeSlider;
+            temp = timeSlider / 500;
+            imgFillSlider.color = Color.Lerp(Color.red, Color.green, temp);
             yield return new WaitForSeconds(0.01f);
-            RO--;
+            timeSlider--;
         }
 
         if (sliderPanelPowerup.value == 0)
