@@ -162,7 +162,7 @@ public class Appwall : MonoBehaviour {
 						isinstall [i] = true;
 						if (First) {
 							PlayerPrefs.SetInt (lurlapp [i], 1);
-							PlayerPrefs.SetInt (lname [i].ToString (), 2);
+							PlayerPrefs.SetInt (lname [i], 2);
 						} else {
 							PlayerPrefs.SetInt (lurlapp [i], 0);
 						}

@@ -24,24 +24,24 @@ public class CheckInstallApp : MonoBehaviour {
 			if (PlayerPrefs.GetInt (appwall.lurlapp [i], 1) == 0) {
 				if (PlayerPrefs.GetInt (appwall.lname [i], 0) != 2) {
 					if (appwall.isinstall [i]) {
-						PlayerPrefs.SetInt (appwall.lname [i].ToString (), 1);
+						PlayerPrefs.SetInt (appwall.lname [i], 1);
 					} else {
-						PlayerPrefs.SetInt (appwall.lname [i].ToString (), 0);
+						PlayerPrefs.SetInt (appwall.lname [i], 0);
 					}
-					if (PlayerPrefs.GetInt (appwall.lname [i].ToString (), 0) == 1) {
-						PlayerPrefs.SetInt (appwall.lname [i].ToString (), 2);					
-						PlayerPrefs.SetInt ("coin", PlayerPrefs.GetInt ("coin", 0) + int.Parse (appwall.lcoin [i].ToString ()));
+					if (PlayerPrefs.GetInt (appwall.lname [i], 0) == 1) {
+						PlayerPrefs.SetInt (appwall.lname [i], 2);					
+						PlayerPrefs.SetInt ("coin", PlayerPrefs.GetInt ("coin", 0) + int.Parse (appwall.lcoin [i]));
 						int randomCoinAudio = Random.Range (0, 10000000) % 4;
 						audioSource.clip = audioClipCoin [randomCoinAudio];
 						audioSource.Play ();
-						txttozih.text = Fa.faConvert ("سکه جایزه شما") + appwall.lcoin [i].ToString () + Fa.faConvert ("تبریک!") + "\n" + Fa.faConvert (appwall.lname [i].ToString()) + Fa.faConvert ("برای نصب ");
+						txttozih.text = Fa.faConvert ("سکه جایزه شما") + appwall.lcoin [i] + Fa.faConvert ("تبریک!") + "\n" + Fa.faConvert (appwall.lname [i]) + Fa.faConvert ("برای نصب ");
 						paneltabrik.SetActive (true);
 						InstallApp (int.Parse(appwall.lid [i]));
 						yield return new WaitForSeconds (5f);
 					}
 				}
 			} else {
-				PlayerPrefs.SetInt (appwall.lname [i].ToString (), 2);
+				PlayerPrefs.SetInt (appwall.lname [i], 2);
 			}
 			PlayerPrefs.Save();
 		}

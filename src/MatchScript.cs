@@ -388,9 +388,9 @@ public class MatchScript : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("robat", 0) == 1)
         {
-            txtUserMe.text = Fa.faConvert(PlayerPrefs.GetString("username", "مهمان").ToString());
-            txtUserMeEnd.text = Fa.faConvert(PlayerPrefs.GetString("username", "مهمان").ToString());
-            txtUserPlayer.text = PlayerPrefs.GetString("robatname", "مهمان").ToString();
+            txtUserMe.text = Fa.faConvert(PlayerPrefs.GetString("username", "مهمان"));
+            txtUserMeEnd.text = Fa.faConvert(PlayerPrefs.GetString("username", "مهمان"));
+            txtUserPlayer.text = PlayerPrefs.GetString("robatname", "مهمان");
             txtUserPlayerEnd.text = txtUserPlayer.text;
         }
         else
@@ -411,7 +411,7 @@ public class MatchScript : MonoBehaviour
                             {"score", scoreScriptOnline.txtScoreMe.text },
                             {"acc", scoreScriptOnline.txtAccuracy.text },
                             {"num", scoreScriptOnline.txtNumMe.text},
-                            {"username", PlayerPrefs.GetString("username", "مهمان").ToString()},
+                            {"username", PlayerPrefs.GetString("username", "مهمان")},
                             {"time", "0" },
                         };
 
@@ -425,7 +425,7 @@ public class MatchScript : MonoBehaviour
                             {"score", scoreScriptOnline.txtScoreMe.text },
                             {"acc", scoreScriptOnline.txtAccuracy.text },
                             {"num", scoreScriptOnline.txtNumMe.text},
-                            {"username", PlayerPrefs.GetString("username", "مهمان").ToString()},
+                            {"username", PlayerPrefs.GetString("username", "مهمان")},
                             {"time", "10" },
                         };
                         bool ignoreWebhook = true;
@@ -440,13 +440,13 @@ public class MatchScript : MonoBehaviour
 
                         if (message.UserId != PlayerPrefs.GetString("useridonline", string.Empty))
                         {
-                            txtAccPlayer.text = (((string)message.Data["acc"]).ToString());
-                            txtNumPlayer.text = (((string)message.Data["num"]).ToString());
-                            txtScorePlayer.text = (((string)message.Data["score"]).ToString());
-                            txtScorePlayerCore.text = (((string)message.Data["score"]).ToString());
-                            txtUserMe.text = Fa.faConvert(PlayerPrefs.GetString("username", "مهمان").ToString());
-                            txtUserMeEnd.text = Fa.faConvert(PlayerPrefs.GetString("username", "مهمان").ToString());
-                            txtUserPlayer.text = Fa.faConvert(((string)message.Data["username"]).ToString());
+                            txtAccPlayer.text = (string)message.Data["acc"];
+                            txtNumPlayer.text = (string)message.Data["num"];
+                            txtScorePlayer.text = (string)message.Data["score"];
+                            txtScorePlayerCore.text = (string)message.Data["score"];
+                            txtUserMe.text = Fa.faConvert(PlayerPrefs.GetString("username", "مهمان"));
+                            txtUserMeEnd.text = Fa.faConvert(PlayerPrefs.GetString("username", "مهمان"));
+                            txtUserPlayer.text = Fa.faConvert((string)message.Data["username"]);
                             txtUserPlayerEnd.text = txtUserPlayer.text;
                             // float.Parse throws if the opponent's "time" field is not numeric.
                             scoreScriptOnline.fTimePlayer = float.Parse((string)message.Data["time"]);
@@ -493,7 +493,7 @@ public class MatchScript : MonoBehaviour
             Debug.Log("Match finally started, let's do our best");
             Dictionary<string, string> data = new Dictionary<string, string>
             {
-                                {"username", PlayerPrefs.GetString("username", "مهمان").ToString()},
+                                {"username", PlayerPrefs.GetString("username", "مهمان")},
             };
             bool ignoreWebhook = true;
             backtoryRealtimeGame.SendGameEvent("Name", data, ignoreWebhook);
@@ -505,7 +505,7 @@ public class MatchScript : MonoBehaviour
                 PlayerPrefs.SetString("useridplayer", message.UserId);
                 if (message.UserId != PlayerPrefs.GetString("useridonline", string.Empty))
                 {
-                    txtNamePlayer.text = Fa.faConvert((((string)message.Data["username"]).ToString()));
+                    txtNamePlayer.text = Fa.faConvert((string)message.Data["username"]);
                 }
 
             };
@@ -537,7 +537,7 @@ public class MatchScript : MonoBehaviour
             {"score", "0" },
             {"acc", "0%" },
             {"num", "0"},
-            {"username", PlayerPrefs.GetString("username", "مهمان").ToString()},
+            {"username", PlayerPrefs.GetString("username", "مهمان")},
             {"time", "100000" },
 
         };

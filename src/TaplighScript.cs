@@ -869,7 +869,7 @@ public class TaplighScript : MonoBehaviour {
         }
         else
         {
-            Debug.Log(_www.error.ToString());
+            Debug.Log(_www.error);
         }
     }
     public void InsertVideo()

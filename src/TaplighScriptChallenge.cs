@@ -173,7 +173,7 @@ public class TaplighScriptChallenge : MonoBehaviour
         }
         else
         {
-            Debug.Log(_www.error.ToString());
+            Debug.Log(_www.error);
 
         }
     }

@@ -828,7 +828,7 @@ public class TaplighScriptCore : MonoBehaviour
         }
         else
         {
-            Debug.Log(_www.error.ToString());
+            Debug.Log(_www.error);
         }
     }
     public void InsertVideo()
